@@ -63,6 +63,20 @@ namespace UnityEngine
 			for (int i = 0; i < n; i++) Frame();
 		}
 
+		// Runs frames until what the screen shows has not changed for a while (at most limit frames).
+		public static void Settle(int quiet = 120, int limit = 5000)
+		{
+			string last = null;
+			int same = 0;
+			for (int i = 0; i < limit && same < quiet; i++)
+			{
+				Frame();
+				string now = string.Join("\n", Texts()) + "|" + string.Join(",", Touchables());
+				same = now == last ? same + 1 : 0;
+				last = now;
+			}
+		}
+
 		static List<MonoBehaviour> behaviours()
 		{
 			List<MonoBehaviour> list = new List<MonoBehaviour>();

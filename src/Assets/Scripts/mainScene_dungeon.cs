@@ -1,0 +1,4 @@
+using UnityEngine;
+public static partial class mainScene {
+	static void setDungeon(gmScript gm){ }
+}

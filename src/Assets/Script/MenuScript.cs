@@ -186,6 +186,11 @@ public class MenuTitle : MonoBehaviour {
 				if (GameObject.Find ("loading(Clone)") != null) {
 					Destroy (GameObject.Find ("loading(Clone)"));
 				}
+				if (gmscript.isnewgame) {
+					//初回起動ならロゴの代わりに言語選択 (選ぶとMenuLanguageがロゴを出す)
+					gmscript.windowMode = "Lng";
+					Instantiate (gmscript.menuLanguage);
+				} else {
 				gmscript.windowMode = "Wtc";
 				gmscript.playBGM ("title", true);
 
@@ -194,6 +199,7 @@ public class MenuTitle : MonoBehaviour {
 
 				GameObject start = (GameObject)Instantiate (gmscript.logo_start);		//MENUロゴ
 				start.transform.parent = GameObject.Find ("Title(Clone)").transform;
+				}
 
 				islogo = false;
 				countlogo = 0;

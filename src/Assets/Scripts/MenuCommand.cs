@@ -36,7 +36,7 @@ public class MenuCommand : MonoBehaviour
             Vector2 clickpoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             Collider2D col = Physics2D.OverlapPoint(clickpoint);
             //タッチしたのがボタンだった場合
-            if (col && col.gameObject.GetComponent<MenuCommand>() != null)
+            if (col && col.gameObject == this.gameObject)
             {
                 GameObject obj = col.gameObject;
                 TouchEvent(obj.GetComponent<MenuCommand>().buttonid);

@@ -23,7 +23,7 @@ public class baloonScript : MonoBehaviour {
 		if (Input.GetMouseButtonDown (0) && gmscript.isCommand == true) {
 			Vector2 tapPoint = Camera.main.ScreenToWorldPoint (Input.mousePosition);
 			Collider2D collition2d = Physics2D.OverlapPoint(tapPoint);
-			if(collition2d){
+			if(collition2d && collition2d.gameObject == gameObject){
 				//何かにタッチした
 				string itemobj=collition2d.gameObject.name.ToString();
 				Debug.Log(itemobj.IndexOf("baloon"));

@@ -1,0 +1,52 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Plays the game as the example does: the scene loaded, frames run until the screen settles,
+// touches and typed text. Each Play keeps its save in a file of its own.
+public class Play
+{
+	public gmScript gm;
+	public readonly string prefs;
+
+	public Play(string prefs = null)
+	{
+		this.prefs = prefs ?? Path.Combine(Path.GetTempPath(), "game-test-" + System.Guid.NewGuid() + ".json");
+		Start();
+	}
+
+	// Starts the program (again), keeping the save.
+	public Play Start()
+	{
+		PlayerPrefs.path = prefs;
+		SystemInfo.operatingSystem = "Linux";
+		gm = mainScene.Load();
+		Host.Settle();
+		return this;
+	}
+
+	// A first start in English, through the title into the town with a new game.
+	public static Play Town()
+	{
+		return new Play().Touch("Button_en").Touch("Title(Clone)");
+	}
+
+	public Play Touch(string name)
+	{
+		Assert.True(Host.Touch(name), "nothing to touch named " + name + " in " + gm.windowMode + ": " + string.Join(" ", Host.Touchables()));
+		Host.Settle();
+		Assert.Empty(Host.errors);
+		return this;
+	}
+
+	public Play Type(string text)
+	{
+		Host.TypeText(text);
+		Host.Settle();
+		return this;
+	}
+
+	public PlayerData player { get { return gm.playerData; } }
+	public string screen { get { return string.Join("\n", Host.Texts()); } }
+	public bool Shows(string name) { return Host.Touchables().Contains(name); }
+}

@@ -91,10 +91,15 @@ namespace UnityEngine
 			return new Vector2(p.x + offset.x, p.y + offset.y);
 		}
 
+		// The box in the world: its size scaled as its object and the object's parents are.
 		internal bool contains(Vector2 point)
 		{
 			Vector2 c = center();
-			return point.x >= c.x - size.x / 2 && point.x <= c.x + size.x / 2 && point.y >= c.y - size.y / 2 && point.y <= c.y + size.y / 2;
+			float sx = size.x, sy = size.y;
+			for (Transform t = transform; t != null; t = t.parent) { sx *= t.localScale.x; sy *= t.localScale.y; }
+			sx = System.Math.Abs(sx);
+			sy = System.Math.Abs(sy);
+			return point.x >= c.x - sx / 2 && point.x <= c.x + sx / 2 && point.y >= c.y - sy / 2 && point.y <= c.y + sy / 2;
 		}
 	}
 

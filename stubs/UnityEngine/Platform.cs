@@ -56,10 +56,11 @@ namespace UnityEngine
 		public string text;
 	}
 
+	// A blank image: nothing is drawn, but it keeps a size for the layout that reads it.
 	public class Texture : Object
 	{
-		public int width;
-		public int height;
+		public int width = 64;
+		public int height = 64;
 	}
 
 	public class Texture2D : Texture { }

@@ -189,6 +189,7 @@ public class MenuTitle : MonoBehaviour {
 				if (gmscript.isnewgame) {
 					//初回起動ならロゴの代わりに言語選択 (選ぶとMenuLanguageがロゴを出す)
 					gmscript.windowMode = "Lng";
+					gmscript.isnewgame = false;
 					Instantiate (gmscript.menuLanguage);
 				} else {
 				gmscript.windowMode = "Wtc";

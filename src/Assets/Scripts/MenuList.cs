@@ -552,7 +552,7 @@ public class MenuList : MonoBehaviour {
 						return;
 					}
 				}
-				if (gmscript.getWinstr()=="Uei"){
+				else if (gmscript.getWinstr()=="Uei"){
 					gmscript.selectitemid=id;
 					gmscript.selectskillid=string.Empty;
 					//使用アイテムデータ
@@ -582,7 +582,7 @@ public class MenuList : MonoBehaviour {
 					}else if (skillData.user==4 && gmscript.getWintop()!="Twn"){
 						gmscript.playSe("ng");
 					}else{
-						int petnum=int.Parse(charData.obj.Substring(8,1));
+						int petnum=gmscript.getTeamElement(charData);
 						if(skillData.target==10 && gmscript.playerData.petData[petnum]==null){
 							gmscript.playSe("ng");
 						}else{

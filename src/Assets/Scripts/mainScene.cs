@@ -47,9 +47,9 @@ public static partial class mainScene {
 
 	//gmScriptの画像と音 (空)
 	static void setAssets(gmScript gm){
-		gm.iconjob_m = textures(12);
-		gm.iconjob_f = textures(12);
-		gm.iconjobs = textures(12);
+		gm.iconjob_m = textures(13);
+		gm.iconjob_f = textures(13);
+		gm.iconjobs = textures(13);
 		gm.iconskill = textures(100);
 		gm.iconijou = textures(30);
 		gm.iconpos = textures(2);

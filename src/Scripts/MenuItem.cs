@@ -224,7 +224,7 @@ public class MenuItem : MonoBehaviour {
 					gmscript.setTextbox(null,DataBaseText.getText("okanegatarinai",gmscript.systemData.language),string.Empty,string.Empty);
 					return;
 				}
-				if(gmscript.playerData.getItemNum() >= gmscript.playerData.itemData.Length){
+				if(gmscript.playerData.getItemNum() >= gmscript.playerData.itemData.Length - 4){
 					gmscript.playSe("ng");
 					gmscript.setTextbox(null,DataBaseText.getText("nimotsumotenai",gmscript.systemData.language),string.Empty,string.Empty);
 					return;

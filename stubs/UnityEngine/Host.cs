@@ -48,6 +48,7 @@ namespace UnityEngine
 			{
 				if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) message(b, "Update");
 			}
+			GUI.fields.Clear();
 			foreach (MonoBehaviour b in behaviours())
 			{
 				if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) message(b, "OnGUI");
@@ -224,6 +225,7 @@ namespace UnityEngine
 					if (!string.IsNullOrWhiteSpace(t)) texts.Add(t);
 				}
 			}
+			texts.AddRange(GUI.fields);
 			return texts;
 		}
 

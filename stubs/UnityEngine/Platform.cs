@@ -42,12 +42,17 @@ namespace UnityEngine
 
 	public static class GUI
 	{
+		// The fields drawn in the last frame, for the host to print.
+		internal static readonly List<string> fields = new List<string>();
+
 		// The field shows text; what the player typed since is appended, up to maxLength.
 		public static string TextField(Rect position, string text, int maxLength, GUIStyle style)
 		{
 			text = (text ?? string.Empty) + Input.typed;
 			Input.typed = string.Empty;
-			return text.Length > maxLength ? text.Substring(0, maxLength) : text;
+			text = text.Length > maxLength ? text.Substring(0, maxLength) : text;
+			fields.Add("[" + text + "]");
+			return text;
 		}
 	}
 

@@ -44,6 +44,11 @@ namespace UnityEngine
 				b.awake();
 				if (!b.started) { b.started = true; message(b, "Start"); }
 			}
+			// uGUI's event system: a touch on an active Button runs its onClick
+			foreach (MonoBehaviour b in live)
+			{
+				if (b is UI.Button button && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy && Input.GetMouseButtonDown(0) && under(b.gameObject)) button.onClick.Invoke();
+			}
 			foreach (MonoBehaviour b in live)
 			{
 				if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) message(b, "Update");
@@ -175,6 +180,17 @@ namespace UnityEngine
 				return new Vector2(tex.pixelInset.x + tex.pixelInset.width / 2 + sx, tex.pixelInset.y + tex.pixelInset.height / 2 + sy);
 			}
 			return null;
+		}
+
+		// Whether the touch lies in the object's GUITexture rect (placed as touchPoint places it).
+		static bool under(GameObject o)
+		{
+			GUITexture tex = o.GetComponent<GUITexture>();
+			if (tex == null) return false;
+			telretia2D(out float sx, out float sy);
+			Vector3 m = Input.mousePosition;
+			Rect r = tex.pixelInset;
+			return m.x - sx >= r.x && m.x - sx <= r.x + r.width && m.y - sy >= r.y && m.y - sy <= r.y + r.height;
 		}
 
 		static void telretia2D(out float spaceWidth, out float spaceHeight)

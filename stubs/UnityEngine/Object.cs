@@ -64,6 +64,7 @@ namespace UnityEngine
 		{
 			if (v == null) return null;
 			if (map.TryGetValue(v, out object mapped)) return mapped;
+			if (v is Events.UnityEvent e) return e.copy(x => copyValue(x, map));
 			if (v is Array a)
 			{
 				Array copy = (Array)a.Clone();

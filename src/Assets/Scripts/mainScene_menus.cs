@@ -24,7 +24,7 @@ public static partial class mainScene {
 		gm.menuItem = menusItem();
 		gm.menuCheat = menusCheat();
 		gm.debugPrefab = menusDebug();
-		gm.reviewPrefab = prefab("MenuReview", typeof(MenuReview));
+		gm.reviewPrefab = menusReview();
 	}
 
 	//ギルド: キャラ作成、転職、キャラ確認、パーティ編成、ステータス、スキル、アイテム、戻る
@@ -184,6 +184,15 @@ public static partial class mainScene {
 		child(o, "debugtext1", typeof(debugScript), typeof(GUIText));
 		child(o, "debugtext2", typeof(debugScript), typeof(GUIText));
 		for (int i = 0; i < 10; i++) child(o, "debuglog" + i, typeof(debugScript), typeof(GUIText));
+		return o;
+	}
+
+	//レビューのお願い: はい、いいえ (uGUIのButton、OnClickにMenuReviewのメソッド)
+	static GameObject menusReview(){
+		GameObject o = prefab("MenuReview", typeof(MenuReview));
+		MenuReview review = o.GetComponent<MenuReview>();
+		gui(child(o, "button_okreview")).AddComponent<UnityEngine.UI.Button>().onClick.AddPersistentListener(review.button_okreview);
+		gui(child(o, "button_noreview")).AddComponent<UnityEngine.UI.Button>().onClick.AddPersistentListener(review.button_noreview);
 		return o;
 	}
 

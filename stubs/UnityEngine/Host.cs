@@ -69,16 +69,18 @@ namespace UnityEngine
 			for (int i = 0; i < n; i++) Frame();
 		}
 
-		// Runs frames until what the screen shows has not changed for a while (at most limit frames).
+		// Runs frames until what the screen shows has not changed for a while and something can be
+		// touched (at most limit frames).
 		public static void Settle(int quiet = 120, int limit = 5000)
 		{
 			string last = null;
 			int same = 0;
-			for (int i = 0; i < limit && same < quiet; i++)
+			for (int i = 0; i < limit && same < quiet; i += 10)
 			{
-				Frame();
-				string now = string.Join("\n", Texts()) + "|" + string.Join(",", Touchables());
-				same = now == last ? same + 1 : 0;
+				Frames(10);
+				List<string> touchables = Touchables();
+				string now = string.Join("\n", Texts()) + "|" + string.Join(",", touchables);
+				same = now == last && touchables.Count > 0 ? same + 10 : 0;
 				last = now;
 			}
 		}

@@ -994,7 +994,7 @@ public class dgnScript : MonoBehaviour {
 			if(gmscript.playerData.eventflg[12] == 0){
 				result = putMapObj(string.Empty, MapObj_Entrance[0], screen, 0, 7, null);
 				// 動けなくなるイベント回避
-				GameObject.Find("dungeon_gate(Clone)").transform.GetComponent<BoxCollider2D>().enabled = false;
+				if(screen != null) GameObject.Find("dungeon_gate(Clone)").transform.GetComponent<BoxCollider2D>().enabled = false;
 			}
 			if(gmscript.playerData.eventflg[12] == 1){
 				result = putMapObj("dungeon_step", MapObj_Entrance[0], screen, 0, 7, new int[]{1,0,0,1});

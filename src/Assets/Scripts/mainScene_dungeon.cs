@@ -28,7 +28,7 @@ public static partial class mainScene {
 		child(dungeon, "Frame").AddComponent<SpriteRenderer>();			// エンカウント時に回転
 		// icon0..5 (アイコン表示) は FindChild の空の子で足りる
 
-		dgn.backImage = sprites(5);
+		dgn.backImage = sprites(6);
 		dgn.coverImage = sprites(5);
 		dgn.backImage_ijigen = new Sprite();
 		dgn.coverImage_ijigen = new Sprite();

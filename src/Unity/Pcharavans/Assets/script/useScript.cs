@@ -1791,7 +1791,7 @@ public class useScript : MonoBehaviour {
 			GameObject[] makelist2 = new GameObject[]{gmscript.menuDungeon[gmscript.systemData.buttontype]};
 			int motoscreenalpha = 0;
 			string obj = null;
-			GameObject[] destroylist2 = new GameObject[]{GameObject.Find("MenuDungeon(Clone)"),GameObject.Find("MenuChest(Clone)")};
+			GameObject[] destroylist2 = new GameObject[]{GameObject.Find("MenuDungeon(Clone)"),GameObject.Find("MenuChest(Clone)"),GameObject.Find("MenuCamp(Clone)")};
 			gmscript.playSe("teleport");
 			gmscript.ShiftScreen(destroylist, questeventno, makelist, screenalpha, bgm, makelist2,motoscreenalpha,obj,destroylist2,false,true);
 		}

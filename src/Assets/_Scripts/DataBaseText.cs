@@ -66,6 +66,7 @@ public static class DataBaseText {
 	// ---鍵のかかった宝箱---
 	new TextData("trapremoving",new string[]{"が解錠中・・・"," is unlocking..."}),
 	new TextData("trapsuccess",new string[]{"成功！！","OK!!"}),
+	new TextData("ikadaseisaku",new string[]{"いかだを作った","A raft was made"}),
 	new TextData("trapfailed",new string[]{"おおっと！","Oops!"}),
 	new TextData("trap1",new string[]{"石つぶて","Sling stone"}),
 	new TextData("trap2",new string[]{"毒針","Poison needle"}),

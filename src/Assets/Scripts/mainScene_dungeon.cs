@@ -144,6 +144,8 @@ public static partial class mainScene {
 		//休息ボタン: MenuCommand の "button" (windowMode に "Cmp" を足し、親 = このメニューを消す)。
 		//当たり判定ではなく GUITexture (MenuDungeon は当たりに eventScript があるものと決めている)
 		guiCommand(menu, "button", "Cmp");
+		//休息の絵 "camp": ダンジョンの外と湖 (placeData[0]==3) では GUISript が消す。ボタンの親はメニューのまま (showWindow がメニューを消す)
+		child(menu, "camp", typeof(GUISript));
 		return menu;
 	}
 

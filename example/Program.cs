@@ -2,7 +2,7 @@
 // touches and keyboard text, and prints what the screen shows.
 //   touch NAME   touch the active object of that name (as the list of touchables names it)
 //   type TEXT    type text on the keyboard
-//   wait N       run N frames
+//   wait N       run N frames (and print the screen then, without waiting for it to settle)
 //   quit
 using System;
 using UnityEngine;
@@ -25,7 +25,12 @@ public static class Program
 				continue;
 			}
 			else if (line.StartsWith("type ")) Host.TypeText(line.Substring(5));
-			else if (line.StartsWith("wait ") && int.TryParse(line.Substring(5), out int n)) Host.Frames(n);
+			else if (line.StartsWith("wait ") && int.TryParse(line.Substring(5), out int n))
+			{
+				Host.Frames(n);
+				show(gm);
+				continue;
+			}
 			else if (!line.StartsWith("touch "))
 			{
 				Console.WriteLine("touch NAME | type TEXT | wait N | quit");

@@ -1523,7 +1523,7 @@ public class MenuList : MonoBehaviour {
 						list[i].GetComponent<MenuList>().id=itemdata[i+gmscript.page*maxlist].bag;
 					}
 					//目印の移動
-					list[i].GetComponent<MenuList>().eleno=i;
+					list[i].GetComponent<MenuList>().eleno=i+gmscript.page*maxlist;
 				}
 				//スキル関連(スキル使用、装備スキル選択）
 				if(gmscript.getWinstr()=="Usk" || gmscript.getWinstr()=="Csk"){

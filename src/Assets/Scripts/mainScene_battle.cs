@@ -75,6 +75,11 @@ public static partial class mainScene {
 		script.markchar.AddComponent<GUITexture>();
 		script.baloon = prefab("Baloon", typeof(baloonScript));
 		script.baloon.GetComponent<baloonScript>().icon = sprites(78);
+		//吹き出しをタッチすると状態異常の説明 (MenuIjou.showIjou が埋め、"window" のタッチで閉じる)
+		script.baloon.AddComponent<BoxCollider2D>();
+		GameObject ijou = prefab("MenuIjou", typeof(MenuIjou));
+		gui(child(ijou, "window"), typeof(MenuIjou));
+		script.baloon.GetComponent<baloonScript>().menuIjou = ijou;
 		script.iconpos = textures(2);
 		foreach (string button in new string[]{ "button_damage", "button_defense", "button_useskill", "button_pos", "button_escape" }) {
 			gui(child(menu, button), typeof(MenuBattle));

@@ -515,9 +515,9 @@ public class btlScript : MonoBehaviour
 					for(int i = 0; i < gmscript.playerData.itemData.Length; i++){
 						if(gmscript.playerData.itemData[i] != null && gmscript.playerData.itemData[i].jg == 0){
 							gmscript.playerData.delItemData(gmscript.playerData.itemData[i].bag);
-							gmscript.sortItemData(gmscript.playerData.itemData);
 						}
 					}
+					gmscript.sortItemData(gmscript.playerData.itemData);
 					gmscript.windowMode = "Twn";
 					gmscript.ShiftScreen(new GameObject[]{GameObject.Find("Dungeon(Clone)"), GameObject.Find("Team(Clone)")}, 30, 
 					                     new GameObject[]{gmscript.townPrefab},20, "town",

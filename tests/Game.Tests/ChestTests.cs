@@ -11,11 +11,7 @@ public class ChestTests
 	static Play Dungeon(params string[] jobs)
 	{
 		Random.seed = 3;
-		Play play = Play.Town().Touch("guild");
-		foreach (string job in jobs) play.Touch("charcreate").Type("C" + job).Touch("button_male").Touch("button_job" + job).Touch("button_check");
-		play.Touch("teamedit");
-		for (int i = 0; i < jobs.Length; i++) play.Touch("list" + i).Touch("list0").Touch("button_front");
-		play.Touch("button_cancel").Touch("exit").Touch("entrance").Touch("sougen");
+		Play play = Play.Team(jobs).Touch("exit").Touch("entrance").Touch("sougen");
 		play.gm.isencount = -1;
 		return play;
 	}

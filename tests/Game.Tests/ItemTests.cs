@@ -10,11 +10,7 @@ public class ItemTests
 	static Play Team(params string[] jobs)
 	{
 		Random.seed = 1;
-		Play play = Play.Town().Touch("guild");
-		foreach (string job in jobs) play.Touch("charcreate").Type("C" + job).Touch("button_male").Touch("button_job" + job).Touch("button_check");
-		play.Touch("teamedit");
-		for (int i = 0; i < jobs.Length; i++) play.Touch("list" + i).Touch("list0").Touch("button_front");
-		return play.Touch("button_cancel");
+		return Play.Team(jobs);
 	}
 
 	// From the guild into the dungeon (by the entrance, or to a place by the cheat code telretiamove), then the camp.

@@ -31,6 +31,16 @@ public class Play
 		return new Play().Touch("Button_en").Touch("Title(Clone)");
 	}
 
+	// A new game with a team made in the guild (jobs as button_jobNN), each in the front row, back at the guild.
+	public static Play Team(params string[] jobs)
+	{
+		Play play = Town().Touch("guild");
+		foreach (string job in jobs) play.Touch("charcreate").Type("C" + job).Touch("button_male").Touch("button_job" + job).Touch("button_check");
+		play.Touch("teamedit");
+		for (int i = 0; i < jobs.Length; i++) play.Touch("list" + i).Touch("list0").Touch("button_front");
+		return play.Touch("button_cancel");
+	}
+
 	public Play Touch(string name)
 	{
 		Assert.True(Host.Touch(name), "nothing to touch named " + name + " in " + gm.windowMode + ": " + string.Join(" ", Host.Touchables()));

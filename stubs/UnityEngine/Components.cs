@@ -45,7 +45,6 @@ namespace UnityEngine
 		public bool mute;
 		public bool isPlaying;
 		public void Play() { isPlaying = clip != null; }
-		public void Stop() { isPlaying = false; }
 	}
 
 	public enum DepthTextureMode { None }

@@ -93,7 +93,6 @@ namespace UnityEngine
 		bool active = true;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -207,14 +206,11 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public string tag { get { return gameObject.tag; } }
 
 		public GUIText guiText { get { return GetComponent<GUIText>() ?? gameObject.AddComponent<GUIText>(); } }
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>() ?? gameObject.AddComponent<GUITexture>(); } }
 
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-		public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -234,7 +230,6 @@ namespace UnityEngine
 			Host.message(this, "Awake");
 		}
 
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component

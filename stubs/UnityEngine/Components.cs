@@ -34,8 +34,7 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		public string state;
-		public void Play(string stateName) { state = stateName; }
+		public void Play(string stateName) { }
 	}
 
 	public class AudioSource : Behaviour
@@ -43,8 +42,7 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool loop;
 		public bool mute;
-		public bool isPlaying;
-		public void Play() { isPlaying = clip != null; }
+		public void Play() { }
 	}
 
 	public enum DepthTextureMode { None }

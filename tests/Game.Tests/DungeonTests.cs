@@ -66,15 +66,15 @@ public class DungeonTests
 		Play play = Party().Touch("entrance").Touch("sougen");
 		CharData aria = play.player.teamData[0];
 		aria.status[3] = 2;
-		Assert.False(play.Shows("button_go0"));   // a wall above the first square
-		play.Touch("button_go1");
-		Assert.Equal(new[]{ 0, 0, 19, 4, 1 }, play.player.placeData);
-		Assert.NotNull(play.player.automap[0].maprecord[19 * 20 + 4]);
+		play.Touch("button_go0");
+		Assert.Equal(new[]{ 0, 0, 18, 3, 0 }, play.player.placeData);
+		Assert.False(play.Shows("button_go1"));   // a wall on the right of this square
+		Assert.NotNull(play.player.automap[0].maprecord[18 * 20 + 3]);
 		Assert.Equal(19, play.player.encountcount);
 		Assert.Equal(1, aria.status[3]);
 		Assert.True(aria.hp < aria.getMaxHp());
 
-		play.Touch("button_go3").Touch("button_go2");   // back, and down the way out
+		play.Touch("button_go2").Touch("button_go2");   // back, and down the way out
 		Assert.Equal("Twn", play.gm.windowMode);
 		Assert.Equal(-1, play.player.placeData[0]);
 		Assert.True(play.Shows("entrance"));

@@ -231,16 +231,19 @@ namespace UnityEngine
 			return keys;
 		}
 
-		// The texts on screen, in scene order.
+		// The texts on screen, in scene order; the same text drawn again at the same place shows once.
 		public static List<string> Texts()
 		{
 			List<string> texts = new List<string>();
+			HashSet<string> drawn = new HashSet<string>();
 			foreach (GameObject o in active())
 			{
 				foreach (Component c in o.components)
 				{
 					string t = (c as TextMesh)?.text ?? (c as GUIText)?.text;
-					if (!string.IsNullOrWhiteSpace(t)) texts.Add(t);
+					Vector2 offset = (c as GUIText)?.pixelOffset ?? new Vector2();
+					Vector3 p = o.transform.position;
+					if (!string.IsNullOrWhiteSpace(t) && drawn.Add(p.x + "," + p.y + "," + offset.x + "," + offset.y + ":" + t)) texts.Add(t);
 				}
 			}
 			texts.AddRange(GUI.fields);

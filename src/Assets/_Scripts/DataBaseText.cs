@@ -234,8 +234,8 @@ public static class DataBaseText {
 	new TextData("kiitext2",new string[]{" "," "}),
 	// 引き出すアイテムを選択してください
 	new TextData("koitext0",new string[]{"どのアイテムを引き出しますか","Which item do you get?"}),
-	new TextData("koitext1",new string[]{" ",""}),
-	new TextData("koitext2",new string[]{" ",""}),
+	new TextData("koitext1",new string[]{" "," "}),
+	new TextData("koitext2",new string[]{" "," "}),
 	// 鑑定するアイテムを選択してください
 	new TextData("jimtext0",new string[]{"どのアイテムを鑑定しますか","Which item is appraised?"}),
 	new TextData("jimtext1",new string[]{" "," "}),

@@ -19,7 +19,7 @@ public class Play
 	public Play Start()
 	{
 		PlayerPrefs.path = prefs;
-		SystemInfo.operatingSystem = "Linux";
+		SystemInfo.operatingSystem = System.Environment.OSVersion.ToString();
 		gm = mainScene.Load();
 		Host.Settle();
 		return this;

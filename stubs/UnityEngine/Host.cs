@@ -16,7 +16,6 @@ namespace UnityEngine
 
 		// Exceptions thrown by scripts, as Unity's console shows them.
 		public static readonly List<string> errors = new List<string>();
-		public static int frameCount;
 
 		// Empties the scene and the input: a fresh start of the program.
 		public static void Reset()
@@ -25,7 +24,6 @@ namespace UnityEngine
 			destroyQueue.Clear();
 			errors.Clear();
 			Input.clear();
-			frameCount = 0;
 		}
 
 		// A prefab: a template outside the scene, which Find never returns and whose scripts never run.
@@ -45,9 +43,12 @@ namespace UnityEngine
 				if (!b.started) { b.started = true; message(b, "Start"); }
 			}
 			// uGUI's event system: a touch on an active Button runs its onClick
-			foreach (MonoBehaviour b in live)
+			if (Input.GetMouseButtonDown(0))
 			{
-				if (b is UI.Button button && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy && Input.GetMouseButtonDown(0) && under(b.gameObject)) button.onClick.Invoke();
+				foreach (MonoBehaviour b in live)
+				{
+					if (b is UI.Button button && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy && under(b.gameObject)) button.onClick.Invoke();
+				}
 			}
 			foreach (MonoBehaviour b in live)
 			{
@@ -61,7 +62,6 @@ namespace UnityEngine
 			foreach (Object o in destroyQueue.ToArray()) destroy(o);
 			destroyQueue.Clear();
 			Input.nextFrame();
-			frameCount++;
 		}
 
 		public static void Frames(int n)
@@ -118,14 +118,10 @@ namespace UnityEngine
 
 		internal static void message(Component c, string name)
 		{
-			MethodInfo m;
-			lock (methods)
+			if (!methods.TryGetValue((c.GetType(), name), out MethodInfo m))
 			{
-				if (!methods.TryGetValue((c.GetType(), name), out m))
-				{
-					m = c.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-					methods[(c.GetType(), name)] = m;
-				}
+				m = c.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+				methods[(c.GetType(), name)] = m;
 			}
 			if (m != null) call(c, m, null);
 		}

@@ -48,15 +48,12 @@ namespace UnityEngine
 			return (T)Instantiate((Object)original);
 		}
 
+		// The public fields, as Unity's serialization copies them.
 		static void copyFields(Component from, Component to, Dictionary<object, object> map)
 		{
-			for (Type t = from.GetType(); t != null && t != typeof(Component); t = t.BaseType)
+			foreach (FieldInfo f in from.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 			{
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-					f.SetValue(to, copyValue(f.GetValue(from), map));
-				}
+				f.SetValue(to, copyValue(f.GetValue(from), map));
 			}
 		}
 
@@ -82,9 +79,6 @@ namespace UnityEngine
 		}
 	}
 
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute { }
-
 	public class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
@@ -102,7 +96,6 @@ namespace UnityEngine
 
 		public Transform transform { get { return (Transform)components[0]; } }
 		public GameObject gameObject { get { return this; } }
-		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return inScene && activeAll; } }
 		bool activeAll { get { return active && (transform.parent == null || transform.parent.gameObject.activeAll); } }
 		internal bool inScene { get { return !destroyed && (transform.parent == null ? !isPrefab : transform.parent.gameObject.inScene); } }

@@ -84,10 +84,7 @@ public static class mainScene {
 		gm.townPrefab = prefab("Town", typeof(MenuTown));
 		GameObject money = child(gm.townPrefab, "money", typeof(Money));
 		money.AddComponent<TextMesh>();
-		gm.menuTown = prefab("MenuTown", typeof(MenuTown));
-		foreach (string id in new string[]{ "guild", "inn", "clinic", "shop", "entrance", "setting" }) {
-			command(gm.menuTown, id);
-		}
+		gm.menuTown = commandMenu("MenuTown", typeof(MenuTown), "guild", "inn", "clinic", "shop", "entrance", "setting");
 		setMenus(gm);
 	}
 
@@ -99,10 +96,14 @@ public static class mainScene {
 	static readonly Rect menusRowRect = new Rect(0, 400, 200, 40);
 
 	static void setMenus(gmScript gm){
-		gm.menuGuild = menusGuild();
-		gm.menuInn = menusInn();
-		gm.menuClinic = menusClinic();
-		gm.menuShop = menusShop();
+		//ギルド: キャラ作成、転職、キャラ確認、パーティ編成、ステータス、スキル、アイテム、戻る
+		gm.menuGuild = commandMenu("MenuGuild", typeof(MenuGuild), "charcreate", "jobchange", "charcheck", "teamedit", "Stc", "useskill", "useitem", "exit");
+		//宿屋: 泊まる、預ける、引き出す、戻る
+		gm.menuInn = commandMenu("MenuInn", typeof(MenuInn), "tomaru", "azukeru", "hikidasu", "exit");
+		//診療所: 治療、戻る
+		gm.menuClinic = commandMenu("MenuClinic", typeof(MenuClinic), "cure", "exit");
+		//店: 買う(武器、盾、防具、アクセサリ、道具)、売る、品定め、改造、戻る
+		gm.menuShop = commandMenu("MenuShop", typeof(MenuShop), "buyweapon", "buyshield", "buyarmor", "buyaccessory", "buyitem", "sell", "judg", "modify", "exit");
 		gm.menuEntrance = menusEntrance();
 		gm.menuSetting = menusSetting();
 		gm.menuName = menusName();
@@ -114,42 +115,6 @@ public static class mainScene {
 		gm.menuCheat = menusCheat();
 		gm.debugPrefab = menusDebug();
 		gm.reviewPrefab = menusReview();
-	}
-
-	//ギルド: キャラ作成、転職、キャラ確認、パーティ編成、ステータス、スキル、アイテム、戻る
-	static GameObject menusGuild(){
-		GameObject o = prefab("MenuGuild", typeof(MenuGuild));
-		foreach (string id in new string[]{ "charcreate", "jobchange", "charcheck", "teamedit", "Stc", "useskill", "useitem", "exit" }) {
-			command(o, id);
-		}
-		return o;
-	}
-
-	//宿屋: 泊まる、預ける、引き出す、戻る
-	static GameObject menusInn(){
-		GameObject o = prefab("MenuInn", typeof(MenuInn));
-		foreach (string id in new string[]{ "tomaru", "azukeru", "hikidasu", "exit" }) {
-			command(o, id);
-		}
-		return o;
-	}
-
-	//診療所: 治療、戻る
-	static GameObject menusClinic(){
-		GameObject o = prefab("MenuClinic", typeof(MenuClinic));
-		foreach (string id in new string[]{ "cure", "exit" }) {
-			command(o, id);
-		}
-		return o;
-	}
-
-	//店: 買う(武器、盾、防具、アクセサリ、道具)、売る、品定め、改造、戻る
-	static GameObject menusShop(){
-		GameObject o = prefab("MenuShop", typeof(MenuShop));
-		foreach (string id in new string[]{ "buyweapon", "buyshield", "buyarmor", "buyaccessory", "buyitem", "sell", "judg", "modify", "exit" }) {
-			command(o, id);
-		}
-		return o;
 	}
 
 	//入口: 草原へ、異次元へ ("Button": eventflg[11] が 0 なら MenuEntrance が消す)、戻る
@@ -671,6 +636,13 @@ public static class mainScene {
 	static GameObject command(GameObject parent, string buttonid){
 		GameObject o = collider(child(parent, buttonid));
 		o.AddComponent<MenuCommand>().buttonid = buttonid;
+		return o;
+	}
+
+	//メニュー: スクリプトと、idごとのMenuCommandのボタン
+	static GameObject commandMenu(string name, Type script, params string[] ids){
+		GameObject o = prefab(name, script);
+		foreach (string id in ids) command(o, id);
 		return o;
 	}
 

@@ -10,10 +10,8 @@ public class BattleTests
 	{
 		Play play = Play.Town();
 		for (int i = 0; i < jobs.Length; i++) {
-			CharData c = new CharData();
-			c.createNewchar("" + i, "M" + i, 0, jobs[i]);
-			c.lv = lv; c.hp = c.getMaxHp(); c.sp = c.getMaxSp(); c.pos = i / 2; c.obj = "WalkChar" + i;
-			play.player.charData[i] = play.player.teamData[i] = c;
+			CharData c = play.Member("M" + i, jobs[i], i / 2);
+			c.lv = lv; c.hp = c.getMaxHp(); c.sp = c.getMaxSp(); c.obj = "WalkChar" + i;
 		}
 		Random.seed = seed;
 		return play;

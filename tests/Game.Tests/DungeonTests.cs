@@ -8,11 +8,7 @@ public class DungeonTests
 	static Play Party()
 	{
 		Play play = Play.Town();
-		CharData aria = new CharData();
-		aria.createNewchar("0", "Aria", 0, 1);
-		aria.pos = 0;
-		play.player.charData[0] = aria;
-		play.player.teamData[0] = aria;
+		play.Member("Aria");
 		play.gm.isencount = -1;
 		return play;
 	}

@@ -3,17 +3,6 @@ using Xunit;
 // The guild: create a character, change job, character info, team, dismiss.
 public class GuildTests
 {
-	// A fighter put in the guild directly (row pos, or -1 out of the team), where making it by play would repeat that test.
-	static CharData Add(Play play, int i, string name, int pos)
-	{
-		CharData c = new CharData();
-		c.createNewchar("" + i, name, 0, 1);
-		c.pos = pos;
-		play.player.charData[i] = c;
-		if (pos != -1) play.player.teamData[i] = c;
-		return c;
-	}
-
 	[Fact]
 	public void CreatingACharacterKeepsItInTheSave()
 	{
@@ -57,7 +46,7 @@ public class GuildTests
 	public void JobChangeNeedsJobLevel20AndNoAilment()
 	{
 		Play play = Play.Town().Touch("guild");
-		CharData aria = Add(play, 0, "Aria", -1);
+		CharData aria = play.Member("Aria", 1, -1);
 		aria.joblv[1] = 19;
 		play.Touch("jobchange").Touch("list0");
 		Assert.Equal("TwnBarSjc", play.gm.windowMode);
@@ -81,8 +70,8 @@ public class GuildTests
 	public void CharacterInfoShowsPagesTurnsAndChangesRow()
 	{
 		Play play = Play.Town().Touch("guild");
-		CharData aria = Add(play, 0, "Aria", 0);
-		Add(play, 1, "Bob", 1);
+		CharData aria = play.Member("Aria", 1, 0);
+		play.Member("Bob", 1, 1);
 		play.Touch("teamedit").Touch("list0");
 		Assert.Equal("TwnBarCtmIch", play.gm.windowMode);
 		Assert.Contains("Fighter", play.screen);
@@ -109,7 +98,7 @@ public class GuildTests
 	public void TeamTakesACharacterInARowAndLetsItOut()
 	{
 		Play play = Play.Town().Touch("guild");
-		CharData aria = Add(play, 0, "Aria", -1);
+		CharData aria = play.Member("Aria", 1, -1);
 		play.Touch("teamedit").Touch("list2").Touch("list0").Touch("button_back");
 		Assert.Equal("TwnBarCtm", play.gm.windowMode);
 		Assert.Same(aria, play.player.teamData[2]);
@@ -125,7 +114,7 @@ public class GuildTests
 	public void OnlyACharacterOutOfTheTeamIsDismissed()
 	{
 		Play play = Play.Town().Touch("guild");
-		CharData aria = Add(play, 0, "Aria", 0);
+		CharData aria = play.Member("Aria", 1, 0);
 		play.Touch("charcheck").Touch("list0");
 		Assert.False(play.Shows("button_chardelete"));
 

@@ -17,11 +17,8 @@ public class IjigenTests
 	{
 		Random.seed = 1;
 		Play play = Play.Town();
-		CharData c = new CharData();
-		c.createNewchar("0", "Aria", 0, 1);
-		c.lv = 300; c.hp = c.getMaxHp(); c.pos = 0;
-		play.player.charData[play.player.charnum++] = c;
-		play.player.teamData[0] = c;
+		CharData c = play.Member("Aria");
+		c.lv = 300; c.hp = c.getMaxHp();
 		play.player.eventflg[11] = 1;
 		play.gm.isencount = -1;
 		return play;

@@ -4,22 +4,11 @@ using Xunit;
 // The inn (sleep, level up, storage) and the clinic (cure), played from the town by touches.
 public class InnTests
 {
-	// A Fighter in the front row at that team place, made as MenuJob's button_check and the team list make one.
-	static CharData Member(Play play, int place, string name)
-	{
-		CharData c = new CharData();
-		c.createNewchar(string.Empty + play.player.charnum, name, 0, 1);
-		play.player.charData[play.player.charnum++] = c;
-		c.pos = 0;
-		play.player.teamData[place] = c;
-		return c;
-	}
-
 	[Fact]
 	public void SleepingRaisesLevelsRestoresAndSaves()
 	{
 		Play play = Play.Town();
-		CharData aria = Member(play, 0, "Aria"), dead = Member(play, 1, "Bert"), cid = Member(play, 2, "Cid");
+		CharData aria = play.Member("Aria"), dead = play.Member("Bert"), cid = play.Member("Cid");
 		aria.charexp = 500; aria.jobexp[1] = 500; aria.hp = 1; aria.sp = 0;
 		dead.charexp = 500; dead.status[1] = 1; dead.hp = 0;
 		cid.hp = 1;
@@ -48,7 +37,7 @@ public class InnTests
 	public void NobodyAbleToSleepChangesNothingAndNoLevelUpBackToTheInn()
 	{
 		Play play = Play.Town();
-		CharData aria = Member(play, 0, "Aria");
+		CharData aria = play.Member("Aria");
 		aria.status[1] = 1; aria.hp = 0; aria.charexp = 500;
 		play.Touch("inn").Touch("tomaru");
 		Assert.Contains("There isn't a character in team.", play.screen);
@@ -66,7 +55,7 @@ public class InnTests
 	public void StorageKeepsAnItemButNotAnEquippedOneAndGivesItBack()
 	{
 		Play play = Play.Town();
-		CharData aria = Member(play, 0, "Aria");
+		CharData aria = play.Member("Aria");
 		play.player.addItemData(DataBase.getItemDataId("1101"));
 		play.player.addItemData(DataBase.getItemDataId("1001"));
 		aria.setArm(play.player.itemData[4]);
@@ -95,7 +84,7 @@ public class InnTests
 	public void ClinicCuresForLevelTimesTenPerAilmentWhenPaid()
 	{
 		Play play = Play.Town();
-		CharData aria = Member(play, 0, "Aria");
+		CharData aria = play.Member("Aria");
 		aria.lv = 3; aria.status[1] = 1; aria.status[25] = 2; aria.hp = 0;
 		play.player.money = 59;
 		play.Touch("clinic").Touch("cure");

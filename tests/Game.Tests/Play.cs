@@ -41,6 +41,20 @@ public class Play
 		return play.Touch("button_cancel");
 	}
 
+	// A new character (job as MenuJob's jobno) put directly into the guild, as MenuJob's button_check makes one, and
+	// into the team at its own place in the row pos (0 front, 1 back; -1 out of the team), where making it by play
+	// would repeat the guild's tests.
+	public CharData Member(string name, int job = 1, int pos = 0)
+	{
+		int i = player.charnum++;
+		CharData c = new CharData();
+		c.createNewchar(string.Empty + i, name, 0, job);
+		c.pos = pos;
+		player.charData[i] = c;
+		if (pos != -1) player.teamData[i] = c;
+		return c;
+	}
+
 	public Play Touch(string name)
 	{
 		Assert.True(Host.Touch(name), "nothing to touch named " + name + " in " + gm.windowMode + ": " + string.Join(" ", Host.Touchables()));

@@ -16,15 +16,6 @@ public class SettingTests
 		return play.Type(code).Touch("button_check");
 	}
 
-	static CharData Member(Play play)
-	{
-		CharData c = new CharData();
-		c.createNewchar("0", "Aria", 0, 1);
-		play.player.charData[0] = c;
-		play.player.teamData[0] = c;
-		return c;
-	}
-
 	[Fact]
 	public void LanguageSwitchesTheTextsAndIsKept()
 	{
@@ -121,7 +112,7 @@ public class SettingTests
 	public void CheatCodesSetWhatTheyName()
 	{
 		Play play = Setting();
-		CharData c = Member(play);
+		CharData c = play.Member("Aria");
 		Cheat(play, "telretiagetexp500").Touch("button_cancel");
 		Assert.Equal(500, c.charexp);
 		Cheat(play, "telretiajobexp70").Touch("button_cancel");
@@ -148,7 +139,7 @@ public class SettingTests
 	public void CheatMoveTakesTheTeamToThePlace()
 	{
 		Play play = Setting();
-		Member(play);
+		play.Member("Aria");
 		Cheat(play, "telretiamove01000512");
 		Assert.Equal("Dgn", play.gm.windowMode);
 		Assert.Equal(new int[]{ 1, 0, 5, 12 }, play.player.placeData);
@@ -158,7 +149,7 @@ public class SettingTests
 	public void UnknownOrUnparsedCodesChangeNothing()
 	{
 		Play play = Setting();
-		Member(play);
+		play.Member("Aria");
 		play.gm.SavePlayerdata();
 		string saved = PlayerPrefs.GetString("playerdata");
 		foreach (string code in new string[]{ "telretia", "richman", "telretiagetexpx", "telretiajobexp1a", "telretiaflagx", "telretiachangeflag0120", "telretiachangeflag0x203", "telretiamove0000190x", "telretiamove000019" })

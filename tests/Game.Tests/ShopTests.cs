@@ -59,9 +59,7 @@ public class ShopTests
 	public void SellingPaysHalfThePriceBackAndRefusesAnEquippedItem()
 	{
 		Play play = Shop("1001", "1002");
-		CharData c = new CharData();
-		c.createNewchar("0", "Aria", 0, 1);
-		play.player.charData[0] = c;
+		CharData c = play.Member("Aria", 1, -1);
 		c.setArm(Item(play, "1001"));
 
 		play.Touch("sell").Touch("list0").Touch("button_sell");

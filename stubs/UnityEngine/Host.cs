@@ -227,7 +227,8 @@ namespace UnityEngine
 			return keys;
 		}
 
-		// The texts on screen, in scene order; the same text drawn again at the same place shows once.
+		// The texts on screen, in scene order; the same text drawn again at the same place shows once (a child that
+		// the scene lacks has no place of its own, so each of its texts shows).
 		public static List<string> Texts()
 		{
 			List<string> texts = new List<string>();
@@ -239,7 +240,7 @@ namespace UnityEngine
 					string t = (c as TextMesh)?.text ?? (c as GUIText)?.text;
 					Vector2 offset = (c as GUIText)?.pixelOffset ?? new Vector2();
 					Vector3 p = o.transform.position;
-					if (!string.IsNullOrWhiteSpace(t) && drawn.Add(p.x + "," + p.y + "," + offset.x + "," + offset.y + ":" + t)) texts.Add(t);
+					if (!string.IsNullOrWhiteSpace(t) && (o.isBlank || drawn.Add(p.x + "," + p.y + "," + offset.x + "," + offset.y + ":" + t))) texts.Add(t);
 				}
 			}
 			texts.AddRange(GUI.fields);

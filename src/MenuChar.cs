@@ -293,6 +293,10 @@ public class MenuChar : MonoBehaviour {
 					iconno++;
 				}
 			}
+			//前のキャラのアイコンを消す
+			for(;iconno<gmscript.iconijou.Length;iconno++){
+				person.transform.FindChild("icon"+iconno).transform.guiTexture.texture = null;
+			}
 		}
 		if(gmscript.category == "eq"){
 			//装備一覧を表示

@@ -29,7 +29,7 @@ public class cheatboxScript : MonoBehaviour {
 	void OnGUI(){
 
 		style = new GUIStyle();
-		style.fontSize = 20 * (int)telretia.getScale();
+		style.fontSize = (int)(20 * telretia.getScale());
 		style.normal.textColor = Color.black;
 
 		cheatscript.code = GUI.TextField(rect1, cheatscript.code, 30, style);

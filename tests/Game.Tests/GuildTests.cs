@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 // The guild: create a character, change job, character info, team, dismiss.
@@ -71,7 +72,8 @@ public class GuildTests
 	{
 		Play play = Play.Town().Touch("guild");
 		CharData aria = play.Member("Aria", 1, 0);
-		play.Member("Bob", 1, 1);
+		aria.status[3] = aria.status[6] = 1;
+		play.Member("Bob", 1, 1).status[3] = 1;
 		play.Touch("teamedit").Touch("list0");
 		Assert.Equal("TwnBarCtmIch", play.gm.windowMode);
 		Assert.Contains("Fighter", play.screen);
@@ -84,6 +86,7 @@ public class GuildTests
 		play.Touch("arrow_right");
 		Assert.Equal("1", play.gm.selectcharid);
 		Assert.Contains("Bob", play.screen);
+		Assert.Null(GameObject.Find("stateinfo").transform.FindChild("icon2").guiTexture.texture);
 		play.Touch("arrow_left");
 		Assert.Equal("0", play.gm.selectcharid);
 		Assert.Contains("Aria", play.screen);

@@ -152,22 +152,13 @@ public class SettingTests
 		play.Member("Aria");
 		play.gm.SavePlayerdata();
 		string saved = PlayerPrefs.GetString("playerdata");
-		foreach (string code in new string[]{ "telretia", "richman", "telretiagetexpx", "telretiajobexp1a", "telretiaflagx", "telretiachangeflag0120", "telretiachangeflag0x203", "telretiamove0000190x", "telretiamove000019" })
+		foreach (string code in new string[]{ "telretia", "richman", "telretiagetexpx", "telretiajobexp1a", "telretiaflagx", "telretiachangeflag0120", "telretiachangeflag0x203", "telretiamove0000190x", "telretiamove000019", "telretiaijigenx" })
 		{
 			Cheat(play, code).Touch("button_cancel");
 			play.gm.SavePlayerdata();
 			Assert.Equal(saved, PlayerPrefs.GetString("playerdata"));
 			Assert.Equal("TwnStg", play.gm.windowMode);
 		}
-		// telretiaijigen reads its number with int.Parse: the exception is printed (as Unity's console does) and nothing changes
-		for (int i = 0; i < 5; i++) play.Touch("cheat");
-		play.Type("telretiaijigenx");
-		Host.Touch("button_check");
-		Host.Settle();
-		Assert.Contains(Host.errors, e => e.StartsWith("FormatException"));
-		play.gm.SavePlayerdata();
-		Assert.Equal(saved, PlayerPrefs.GetString("playerdata"));
-		Assert.Equal("TwnStgCht", play.gm.windowMode);
 	}
 
 	[Fact]

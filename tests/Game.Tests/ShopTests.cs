@@ -108,11 +108,13 @@ public class ShopTests
 	{
 		Play play = Shop("1001", "1101");
 		Item(play, "1001").modify[0] = "8000";
+		Item(play, "1101").modify[1] = "8001";
 		play.Touch("modify").Touch("list0").Touch("button_extract").Touch("list0");
 		Assert.Equal("TwnShpSmi", play.gm.windowMode);
 		Assert.Equal(500, play.player.money);
 		Assert.Null(Item(play, "1001"));
 		Assert.Equal("8000", Item(play, "1101").modify[0]);
+		Assert.Equal("8001", Item(play, "1101").modify[1]);
 	}
 
 	[Fact]

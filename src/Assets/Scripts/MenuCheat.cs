@@ -39,12 +39,12 @@ public class MenuCheat : MonoBehaviour {
 				if(cheatscript.code.Length > 12 && cheatscript.code.Substring(0,12) == "telretiaflag" ){
 					int temp = 0;
 					bool result = Int32.TryParse(cheatscript.code.Substring(12,cheatscript.code.Length-12),out temp);
-					if(!result){
+					if(!result || temp < 0 || temp >= gmscript.playerData.eventflg.Length){
 
 						gmscript.playSe("ng");
 						return;
 					}
-					gmscript.setTextbox(textbox, "FLAG"+temp+" = "+gmscript.playerData.eventflg[temp] , "","");
+					gmscript.setTextbox(cheatscript.textbox, "FLAG"+temp+" = "+gmscript.playerData.eventflg[temp] , "","");
 
 				}
 				
@@ -58,7 +58,7 @@ public class MenuCheat : MonoBehaviour {
 					bool result = true;
 					int num = 0;
 					result = Int32.TryParse(tempcode.Substring(0,3),out num);
-					if(!result){
+					if(!result || num < 0 || num >= gmscript.playerData.eventflg.Length){
 							gmscript.playSe("ng");
 							Debug.Log("Ng Flagno");
 						return;
@@ -72,7 +72,7 @@ public class MenuCheat : MonoBehaviour {
 					}
 					
 					gmscript.playerData.eventflg[num] = flag;
-					gmscript.setTextbox(textbox, "FLAG"+num+" = "+gmscript.playerData.eventflg[num] , "","");
+					gmscript.setTextbox(cheatscript.textbox, "FLAG"+num+" = "+gmscript.playerData.eventflg[num] , "","");
 				}
 				if(cheatscript.code.Length > 12 && cheatscript.code.Substring(0,12) == "telretiamove" ){
 					if(cheatscript.code.Length!=20){
@@ -105,9 +105,13 @@ public class MenuCheat : MonoBehaviour {
 				}
 				
 				if(cheatscript.code.Length > 14 && cheatscript.code.Substring(0,14) == "telretiaijigen" ){
-					gmscript.playSe("cheat");
 					int textlength = cheatscript.code.Length - 14;
-					int kind = int.Parse(cheatscript.code.Substring(14,textlength));
+					int kind = 0;
+					if(!Int32.TryParse(cheatscript.code.Substring(14,textlength),out kind)){
+						gmscript.playSe("ng");
+						return;
+					}
+					gmscript.playSe("cheat");
 					gmscript.goIjigen(kind, 2);
 				}
 				if(cheatscript.code == "telretiaallsell"){
@@ -261,6 +265,9 @@ public class MenuCheat : MonoBehaviour {
 									if(gmscript.playerData.charData[teamint] == null){
 										break;
 									}
+								}
+								if(teamint == gmscript.playerData.charData.Length){
+									return;
 								}
 								
 								gmscript.playerData.charData[teamint] = New;

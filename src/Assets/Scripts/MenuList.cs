@@ -129,7 +129,7 @@ public class MenuList : MonoBehaviour {
 						listnum++;
 					}
 				}
-				gmscript.pagemax=Mathf.FloorToInt((itemdata.Length-1)/(float)maxlist);
+				gmscript.pagemax=Mathf.FloorToInt(Mathf.Max(listnum-1,0)/(float)maxlist);
 			}
 			//---------------------------------------------------------------------------------
 			//リストを更新
@@ -158,7 +158,7 @@ public class MenuList : MonoBehaviour {
 				gmscript.playSe("touch");
 				gmscript.infocategory++;
 				if(gmscript.infocategory>4){
-					if(gmscript.getWinstr()=="Bim" || gmscript.getWinstr()=="Sim" || gmscript.getWinstr()=="Smo" || gmscript.getWinstr()=="Jim" ){
+					if(gmscript.getWinstr()=="Bim" || gmscript.getWinstr()=="Sim" || gmscript.getWinstr()=="Smo" || gmscript.getWinstr()=="Jim" || gmscript.getWinstr()=="Sro" || gmscript.getWinstr()=="Seo"){
 						gmscript.infocategory=1;
 					}else{
 						gmscript.infocategory=2;
@@ -375,7 +375,7 @@ public class MenuList : MonoBehaviour {
 							gmscript.playSe("modify");
 							gmscript.playerData.money-=extractprice;
 							for(int i=0;i<baseitem.modify.Length;i++){
-								if(baseitem.modify!=null){
+								if(baseitem.modify[i]!=null){
 									removeitem.modify[i]=baseitem.modify[i];
 								}
 							}
@@ -1108,7 +1108,7 @@ public class MenuList : MonoBehaviour {
 			}
 			//NULLならページ生成しない
 			if(itemdata.Length!=0){
-				gmscript.pagemax=Mathf.FloorToInt((itemdata.Length-1)/(float)maxlist);
+				gmscript.pagemax=Mathf.FloorToInt(Mathf.Max(listnum-1,0)/(float)maxlist);
 			}
 		}
 		if(gmscript.getWinstr()=="Cim"){
@@ -1496,12 +1496,15 @@ public class MenuList : MonoBehaviour {
 					}
 					//装備可能職業
 					if(gmscript.infocategory==4){
+						for (int j=0;j<4;j++){
+							list[i].transform.FindChild("icon_job"+j).guiTexture.texture=null;
+						}
 						//獣用ならその表示
 						if(itemdata[i+gmscript.page*maxlist].eq==4){
 							list[i].transform.FindChild("text").guiText.text=DataBaseText.getText("soubihuka",gmscript.systemData.language);
 						//今装備してるキャラの名前
 						}else if(itemdata[i+gmscript.page*maxlist].chara!="-1"){
-							list[i].transform.FindChild("text").guiText.text=gmscript.playerData.getCharDataId(itemdata[i+gmscript.page*maxlist].chara).name[0]+DataBaseText.getText("soubichu",gmscript.systemData.language);
+							list[i].transform.FindChild("text").guiText.text=gmscript.playerData.getCharDataId(itemdata[i+gmscript.page*maxlist].chara).name[gmscript.systemData.language]+DataBaseText.getText("soubichu",gmscript.systemData.language);
 						}else{
 							//非装備なら装備可能職業表示
 							list[i].transform.FindChild("text").guiText.text=string.Empty;

@@ -1133,7 +1133,7 @@ public class MenuList : MonoBehaviour {
 			}
 			//NULLならページ生成しない
 			if(itemdata.Length!=0){
-				gmscript.pagemax=Mathf.FloorToInt((itemdata.Length-1)/(float)maxlist);
+				gmscript.pagemax=Mathf.FloorToInt(Mathf.Max(listnum-1,0)/(float)maxlist);
 			}
 		}
 		if(gmscript.getWinstr()=="Uei"){

@@ -137,6 +137,24 @@ public class IjigenTests
 		Assert.Equal(0, play.player.getItemNum());
 	}
 
+	// A ticket of level 5 from level 1 while level 4 is the deepest: the fifth is a new deepest level, the boss floor.
+	[Fact]
+	public void TheTicketToANewDeepestFifthLevelLeadsToTheBossFloor()
+	{
+		Play play = Team();
+		ItemData ticket = DataBase.getItemDataId("5506").getClone();
+		ticket.rare = 5;
+		play.player.addItemData(ticket);
+		play.Touch("entrance").Touch("Button");
+		play.player.ijigenmaxlevel = 4;
+		play.Touch("button").Touch("useitem").Touch("list0").Touch("button_use");
+		Assert.Equal(5, play.player.ijigenmaxlevel);
+		Assert.True(play.player.ijigenboss);
+		Assert.Equal(0, Floor(play));
+		Walk(play, 5, 10);
+		Assert.True(play.Shows("enemy_ijigenboss(Clone)"));
+	}
+
 	[Fact]
 	public void TheEntranceOffersItOnlyWithFlag11AndAnAbleTeamWithinItsBag()
 	{

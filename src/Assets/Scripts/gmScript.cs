@@ -784,7 +784,7 @@ public class gmScript : MonoBehaviour {
 
 		playerData.ijigenautomap = new MapData[400];
 		playerData.ijigenautomap_mark = new MapData[400];
-		if(lv % 5==0 && playerData.ijigenlevel>=playerData.ijigenmaxlevel){
+		if(lv % 5==0 && lv>=playerData.ijigenmaxlevel){
 			Debug.Log("ボスフロア");
 			playerData.ijigenboss=true;
 		}else{
@@ -796,7 +796,7 @@ public class gmScript : MonoBehaviour {
 		TextAsset textasset = Resources.Load<TextAsset>("DataDungeonIjigen") as TextAsset;
 		dungeondata = JsonMapper.ToObject<DungeonData[]>(textasset.text);
 		int mapnum=0;
-		if(!(lv % 5==0 && playerData.ijigenlevel>=playerData.ijigenmaxlevel)){
+		if(!(lv % 5==0 && lv>=playerData.ijigenmaxlevel)){
 			mapnum = UnityEngine.Random.Range(1,dungeondata[0].floorData.Length);
 		}
 

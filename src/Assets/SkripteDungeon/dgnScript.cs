@@ -245,7 +245,7 @@ public class dgnScript : MonoBehaviour {
 							gmscript.playerData.encountcount --;
 							if(gmscript.playerData.encountcount < 0) gmscript.playerData.encountcount = 0;
 							gmscript.playerData.encountmargin --;
-							if(gmscript.playerData.encountmargin < -1) gmscript.playerData.encountmargin = 0;
+							if(gmscript.playerData.encountmargin < -1) gmscript.playerData.encountmargin = -1;
 						}
 						GameObject menu = (GameObject)Instantiate(gmscript.menuDungeon[gmscript.systemData.buttontype]);
 					}
@@ -514,8 +514,8 @@ public class dgnScript : MonoBehaviour {
 		
 		bool alert = false;
 		// マップに宝箱があれば
-		for(int cntx = fromx ; cntx < fromx + setrange * 2 + 1 ; cntx ++){
-			for(int cnty = fromy ; cnty < fromy + setrange * 2 + 1 ; cnty++){
+		for(int cntx = fromx ; cntx < fromx + tox + setrange + 1 ; cntx ++){
+			for(int cnty = fromy ; cnty < fromy + toy + setrange + 1 ; cnty++){
 				for(int i = 0 ; i < chestdata.Length ; i++){
 					int[] chestplace = chestdata[i].place;
 					// ダンジョン合ってる

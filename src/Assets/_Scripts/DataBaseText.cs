@@ -368,18 +368,18 @@ public static class DataBaseText {
 	//名前からテキストの変換を行う関数、変換したテキストを返す
 	public static string getText(string id, int language)
 	{
-		string NewText=string.Empty;
+		string NewText=null;
 		for(int i=0; i<textdata.Length; i++){
 			if(textdata[i].id==id){
 				NewText=textdata[i].text[language];
 			}
 		}
-		if(NewText == string.Empty)
+		if(NewText == null)
 		{
 			GameObject.Find("GameManager").GetComponent<gmScript>().DebugLog("テキストデータなし (" + id + ") 言語:" + language);
 			Debug.LogError("テキストデータなし (" + id + ") 言語:" + language);
 		}
 
-		return NewText;
+		return NewText ?? string.Empty;
 	}
 }

@@ -1188,9 +1188,6 @@ public class gmScript : MonoBehaviour {
 			this.systemData.version=gameVersion;
 			this.systemData.sound=false;
 
-			string stjson = JsonMapper.ToJson(systemData);
-			PlayerPrefs.SetString("systemdata", stjson);
-			
 			//新規ゲームだったら、isnewgame
 			isnewgame = true;
 
@@ -1199,6 +1196,9 @@ public class gmScript : MonoBehaviour {
 			if(Application.systemLanguage.ToString() != "Japanese"){
 				this.systemData.language=1;//英語
 			}
+
+			string stjson = JsonMapper.ToJson(systemData);
+			PlayerPrefs.SetString("systemdata", stjson);
 			
 		}else{
 			string stjson = PlayerPrefs.GetString("systemdata");

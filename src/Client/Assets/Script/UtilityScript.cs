@@ -43,6 +43,7 @@ public class baloonScript : MonoBehaviour {
 			count ++;
 		}else{
 			bool breakflg=true;
+			int tries=0;
 			do{
 				if (chardata.getStatus(no)!=0){
 					transform.FindChild("icon").GetComponent<SpriteRenderer>().sprite=icon[no];
@@ -50,7 +51,7 @@ public class baloonScript : MonoBehaviour {
 				}
 				no++;
 				if (no >= chardata.status.Length)no=1;
-			}while(breakflg);
+			}while(breakflg && ++tries < chardata.status.Length);
 			
 			//最後
 			count=0;

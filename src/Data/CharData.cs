@@ -424,8 +424,8 @@ public class CharData {
 		if(status[22] != 0 || status[24] != 0){ v2 -= 0.5f; }
 		if(status[23] != 0 || status[25] != 0){ v2 -= 1f; }
 		// 能力アップ
-		if(status[33] != 0 || status[36] != 0){ v2 += 0.5f; }
-		if(status[34] != 0 || status[37] != 0){ v2 += 1f; }
+		if(status[34] != 0 || status[36] != 0){ v2 += 0.5f; }
+		if(status[35] != 0 || status[37] != 0){ v2 += 1f; }
 		
 		// 詠唱状態の物
 		if(getSinging(5)){ v2 += 1f; }

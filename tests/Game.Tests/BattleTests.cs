@@ -255,9 +255,12 @@ public class BattleTests
 		Play play = Dungeon(10, 5, 4);
 		play.player.teamData[0].setskill[0] = "1304";
 		CharData foe = Encounter(play).player.enemyData[0];
+		int spr = foe.getSpr();
+		foe.status[33] = foe.status[35] = 1;	// dexterity up II leaves speed as it is, speed up II doubles it
 		play.Touch("button_useskill").Touch("list0").Touch("Enemy0");
 		Assert.Contains(foe.name[1], play.screen);
 		Assert.Contains(foe.getHp() + "/" + foe.getMaxHp(), play.screen);
+		Assert.Equal("" + 2 * spr, GameObject.Find("MenuResearch(Clone)").transform.FindChild("spr").guiText.text);
 		Assert.Contains(DataBase.getSkillDataId(foe.setskill[0]).name[1], play.screen);
 		Turn(play.Touch("button_cancel"));
 		Assert.DoesNotContain(foe.name[1], play.screen);

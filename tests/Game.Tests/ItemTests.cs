@@ -166,8 +166,12 @@ public class ItemTests
 		Play play = Team("00", "05");
 		play.player.teamData[1].setskill[0] = "1605";
 		play.player.teamData[1].sp = 10;
-		Camp(play).Touch("useskill").Touch("list1").Touch("list0");
+		Camp(play, "04080101").Touch("useskill").Touch("list1");
+		Random.seed = 9;	// the first roll is the final boss's square (8, 9): rolled again
+		play.Touch("list0");
 		Host.Frames(200);
+		int[] place = play.player.placeData;
+		Assert.False(place[2] > 7 && place[2] < 14 && place[3] > 6 && place[3] < 12);
 		Assert.Equal("Dgn", play.gm.windowMode);
 		Assert.Null(GameObject.Find("MenuCamp(Clone)"));
 		Assert.True(play.Shows("button_map"));

@@ -1778,8 +1778,8 @@ public class useScript : MonoBehaviour {
 					saidan = false;
 					Debug.Log("ラスボスの場所にテレポートしない");
 				}
-				templ = 0;
-				saidan = templ!=0;
+				templ = saidan ? 0 : 1;
+				saidan = true;
 			}while(templ!=0);
 			gmscript.playerData.placeData = place;
 			

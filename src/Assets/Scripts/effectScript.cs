@@ -47,7 +47,7 @@ public class effectScript : MonoBehaviour {
 		if(iseffect){
 			if(count < 60/speedhosei){
 				if(effectimg < 10){
-					if(effectcount < 4){
+					if(effectcount < 4/speedhosei){
 						effectcount++;
 					} else {
 						if(effectimg == 0){

@@ -836,7 +836,7 @@ public class btlScript : MonoBehaviour
 											skillid = actionchar.setskill[i];
 											break;
 										}else{
-											i = 0;
+											i = -1;
 											rate2 = Random.Range(0, 100);
 											rate3 = 0;
 										}
@@ -907,6 +907,7 @@ public class btlScript : MonoBehaviour
 								if(rateskill[i] > 0){
 									if(rate2 > rate3 && rate2 < rateskill[i] + rate3){
 										skillid = actionchar.setskill[i];
+										break;
 									}else{
 										rate3 += rateskill[i];
 									}

@@ -207,9 +207,12 @@ public class useScript : MonoBehaviour {
 						useresult = setResult(skill.effect[1],skpower,warikomitarget,warikomiuser,atri,armatri,criticalrate,resultdata[0],far,resultdata[0]);
 						
 						GameObject effect = (GameObject)Instantiate(effectPrefab);
-						if(skill.targetef==-2){
+						if(targetef==-2){
 							targetef = DataBase.getSkillDataId(user.getEquipmentData(0).askill).targetef;
 							se = DataBase.getSkillDataId(user.getEquipmentData(0).askill).se;
+						}
+						if(useref==-2){
+							useref = DataBase.getSkillDataId(user.getEquipmentData(0).askill).targetef;
 						}
 						effect.GetComponent<effectScript>().startEffect(GameObject.Find(target[c].obj),warikomi,targetef,se,resultdata[0],skill.targettp,resultdata[1]);
 
@@ -380,7 +383,7 @@ public class useScript : MonoBehaviour {
 					}else{
 						bool fup = false;
 						for(int c=0;c<gmscript.playerData.teamData.Length;c++){
-							if(gmscript.playerData.teamData[c]!=null&&gmscript.playerData.teamData[c].pos==0){
+							if(gmscript.playerData.teamData[c]!=null&&gmscript.playerData.teamData[c].getStatus(1)==0&&gmscript.playerData.teamData[c].pos==0){
 								fup = true;
 							}
 						}
@@ -735,6 +738,7 @@ public class useScript : MonoBehaviour {
 		}
 		if(effect=="kyushu"){
 			Debug.Log("吸収");
+			if(drain<0){ drain = 0; }
 			int attack = (int)(drain*Random.Range(0.9f,1.1f)*((float)power*0.01));
 			user.incHp(attack);
 			result[0]=attack;
@@ -916,6 +920,8 @@ public class useScript : MonoBehaviour {
 			if(Random.Range(0,100)<residust&&target.getStatus(1)==0){
 				target.setStatus(11,5);
 				target.sing=0;
+			}else{
+				result[0] = -2;
 			}
 		}
 		if(effect=="konran2_d"){
@@ -980,12 +986,16 @@ public class useScript : MonoBehaviour {
 			int residust = (int)(t*kokugan);
 			if(Random.Range(0,100)<residust&&target.getStatus(1)==0){
 				target.setStatus(14,5);
+			}else{
+				result[0] = -2;
 			}
 		}
 		if(effect=="jakuka1_d"){
 			int residust = (int)(d*kokugan);
 			if(Random.Range(0,100)<residust&&target.getStatus(1)==0){
 				target.setStatus(14,5);
+			}else{
+				result[0] = -2;
 			}
 		}
 		if(effect=="jakuka2_i"){

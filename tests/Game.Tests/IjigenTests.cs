@@ -45,6 +45,24 @@ public class IjigenTests
 		return play;
 	}
 
+	// A new game as Team with a ticket of level 5 in the bag.
+	static Play TeamWithTicket()
+	{
+		Play play = Team();
+		ItemData ticket = DataBase.getItemDataId("5506").getClone();
+		ticket.rare = 5;
+		play.player.addItemData(ticket);
+		return play;
+	}
+
+	// From the town into the other dimension, where the ticket is used at camp while level deepest is the deepest reached.
+	static Play TicketAtCamp(Play play, int deepest)
+	{
+		play.Touch("entrance").Touch("Button");
+		play.player.ijigenmaxlevel = deepest;
+		return play.Touch("button").Touch("useitem").Touch("list0").Touch("button_use");
+	}
+
 	static Play Stairs(Play play)
 	{
 		return Walk(play, play.player.ijigenstep[0], play.player.ijigenstep[1]).Touch("ijigen_step(Clone)");
@@ -118,17 +136,12 @@ public class IjigenTests
 	[Fact]
 	public void TheTicketUsedAtCampJumpsToItsLevelButNotInTown()
 	{
-		Play play = Team();
-		ItemData ticket = DataBase.getItemDataId("5506").getClone();
-		ticket.rare = 5;
-		play.player.addItemData(ticket);
+		Play play = TeamWithTicket();
 		play.Touch("guild").Touch("useitem").Touch("list0").Touch("button_use");
 		Assert.Equal(1, play.player.getItemNum());
 		Assert.Equal("TwnBarUimIiu", play.gm.windowMode);
 
-		play.Touch("button_cancel").Touch("button_cancel").Touch("exit").Touch("entrance").Touch("Button");
-		play.player.ijigenmaxlevel = 7;
-		play.Touch("button").Touch("useitem").Touch("list0").Touch("button_use");
+		TicketAtCamp(play.Touch("button_cancel").Touch("button_cancel").Touch("exit"), 7);
 		Assert.Equal("Dgn", play.gm.windowMode);
 		Assert.Equal(5, play.player.ijigenlevel);
 		Assert.Equal(7, play.player.ijigenmaxlevel);
@@ -141,13 +154,7 @@ public class IjigenTests
 	[Fact]
 	public void TheTicketToANewDeepestFifthLevelLeadsToTheBossFloor()
 	{
-		Play play = Team();
-		ItemData ticket = DataBase.getItemDataId("5506").getClone();
-		ticket.rare = 5;
-		play.player.addItemData(ticket);
-		play.Touch("entrance").Touch("Button");
-		play.player.ijigenmaxlevel = 4;
-		play.Touch("button").Touch("useitem").Touch("list0").Touch("button_use");
+		Play play = TicketAtCamp(TeamWithTicket(), 4);
 		Assert.Equal(5, play.player.ijigenmaxlevel);
 		Assert.True(play.player.ijigenboss);
 		Assert.Equal(0, Floor(play));

@@ -16,13 +16,13 @@ public class MenuJob : MonoBehaviour {
 	public Texture[] job_female;
 
 	void Awake () {
-		UnityEngine.GameObject.Find ("Main Camera").GetComponent<telretia2DScript> ().setScaling (gameObject);
+		GameObject.Find ("Main Camera").GetComponent<telretia2DScript> ().setScaling (gameObject);
 	}
 
 	// Use this for initialization
 	void Start () {
-		telretia = UnityEngine.GameObject.Find ("Main Camera").GetComponent<telretia2DScript> ();
-		gmscript  = UnityEngine.GameObject.Find ("GameManager").GetComponent<gmScript> ();
+		telretia = GameObject.Find ("Main Camera").GetComponent<telretia2DScript> ();
+		gmscript  = GameObject.Find ("GameManager").GetComponent<gmScript> ();
 
 
 
@@ -122,7 +122,7 @@ public class MenuJob : MonoBehaviour {
 		if (gameObject.name == "select") {
 			string str = "0" + (gmscript.charjob-1);
 			str=str.Substring(str.Length - 2, 2);
-			UnityEngine.GameObject.Find("select").guiTexture.pixelInset=UnityEngine.GameObject.Find("symbol_job"+str).guiTexture.pixelInset;
+			GameObject.Find("select").guiTexture.pixelInset=GameObject.Find("symbol_job"+str).guiTexture.pixelInset;
 		}
 
 

@@ -9,8 +9,8 @@ public class MenuLanguage : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		telretia = UnityEngine.GameObject.Find ("Main Camera").GetComponent<telretia2DScript> ();
-		gmscript  = UnityEngine.GameObject.Find ("GameManager").GetComponent<gmScript> ();
+		telretia = GameObject.Find ("Main Camera").GetComponent<telretia2DScript> ();
+		gmscript  = GameObject.Find ("GameManager").GetComponent<gmScript> ();
 	}
 
 

@@ -47,11 +47,11 @@ public class MenuSetting:MonoBehaviour
 		
 		if(gameObject.name == "button_language")
 		{
-			gameObject.guiTexture.texture = language[(int)gmscript.systemData.language];
+			gameObject.guiTexture.texture = language[gmscript.systemData.language];
 		}
 		if(gameObject.name == "button_type")
 		{
-			gameObject.guiTexture.texture = buttontype[(int)gmscript.systemData.buttontype];
+			gameObject.guiTexture.texture = buttontype[gmscript.systemData.buttontype];
 		}
 	}
 	

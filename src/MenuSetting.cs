@@ -76,16 +76,16 @@ public class MenuSetting:MonoBehaviour
 				{
 					gmscript.titlePrefab
 				};
-				int mode = 0;
-				string modestr = null;
+				int wait1 = 0;
+				string bgm1 = null;
 				GameObject[] winobj2 = null;
 				int time2 = 0;
-				string str = null;
+				string bgm2 = null;
 				GameObject[] outWin =
 				{
 					gameObject.transform.parent.gameObject
 				};
-				gmscript.ShiftScreen(outprefab, time1, winobj1, mode, modestr, winobj2, time2, str, outWin, false, false);
+				gmscript.ShiftScreen(outprefab, time1, winobj1, wait1, bgm1, winobj2, time2, bgm2, outWin, false, false);
 			}
 			
 			//BGM設定
@@ -200,16 +200,16 @@ public class MenuSetting:MonoBehaviour
 					{
 						gmscript.titlePrefab
 					};
-					int mode = 0;
-					string modestr = "title";
+					int wait1 = 0;
+					string bgm1 = "title";
 					GameObject[] winobj2 = null;
 					int time2 = 0;
-					string str = null;
+					string bgm2 = null;
 					GameObject[] outWin =
 					{
 						gameObject.transform.parent.gameObject
 					};
-					gmscript.ShiftScreen(outprefab, time1, winobj1, mode, modestr, winobj2, time2, str, outWin, false, false);
+					gmscript.ShiftScreen(outprefab, time1, winobj1, wait1, bgm1, winobj2, time2, bgm2, outWin, false, false);
 				}
 				else
 				{

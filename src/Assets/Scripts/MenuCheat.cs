@@ -93,15 +93,15 @@ public class MenuCheat : MonoBehaviour {
 					gmscript.windowMode = "Dgn";
 					gmscript.playerData.placeData = temparray;
 					GameObject[] disableObj   = {GameObject.Find("Dungeon(Clone)"),GameObject.Find("Screen(Clone)"),GameObject.Find("Team(Clone)")};
-					int          disableIndex = 30 ;
+					int          moveTime     = 30 ;
 					GameObject[] enableObj    = {gmscript.dungeonPrefab,gmscript.teamPrefab};
-					int          enableIndex  = 20;
-					string       functionName = null;
+					int          wait1        = 20;
+					string       bgm1         = null;
 					GameObject[] playObj      = {gmscript.menuDungeon[gmscript.systemData.buttontype]};
-					int          playIndex    = 0;
-					string       parameter    = null;
+					int          wait2        = 0;
+					string       bgm2         = null;
 					GameObject[] removeObj    = {GameObject.Find("MenuCheat(Clone)")};
-					gmscript.ShiftScreen(disableObj, disableIndex, enableObj,enableIndex, functionName, playObj, playIndex, parameter, removeObj, false, false);
+					gmscript.ShiftScreen(disableObj, moveTime, enableObj,wait1, bgm1, playObj, wait2, bgm2, removeObj, false, false);
 				}
 				
 				if(cheatscript.code.Length > 14 && cheatscript.code.Substring(0,14) == "telretiaijigen" ){

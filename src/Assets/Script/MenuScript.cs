@@ -255,8 +255,8 @@ public class MenuTitle : MonoBehaviour {
 			
 			//もしチェストnullデータがあったら（ここで色々メモリデータを作る）
 			//チェスト修正
-			TextAsset chestDdata = Resources.Load("DataChest") as TextAsset;	//Resourcesフォルダのロード
-			ChestData[] chestData = JsonMapper.ToObject<ChestData[]> (chestDdata.text);
+			TextAsset chestAsset = Resources.Load("DataChest") as TextAsset;	//Resourcesフォルダのロード
+			ChestData[] chestData = JsonMapper.ToObject<ChestData[]> (chestAsset.text);
 			for (int i=0;i<chestData.Length;i++){
 				if (gmscript.playerData.fixChest[i]==null){
 					gmscript.playerData.fixChest[i]=chestData[i];

@@ -309,26 +309,26 @@ public class MenuTitle : MonoBehaviour {
 			//もし、ある程度動いたら
 			//街道\Dgn01 メニューDgn02 カメラ移動仕込み
 			if (count>80){
-				GameObject[] objarray;
-				string prefabname;
-				GameObject[] objarray2;
+				GameObject[] showscreen1;
+				string bgm1;
+				GameObject[] showscreen2;
 				//もし、フィールドにいたら
 				if (gmscript.playerData.placeData[0]==-1){
 					//街マップをロードする
 					gmscript.windowMode="Twn";
-					objarray=new GameObject[]{gmscript.townPrefab};
-					prefabname="town";
-					objarray2=new GameObject[]{gmscript.menuTown};
+					showscreen1=new GameObject[]{gmscript.townPrefab};
+					bgm1="town";
+					showscreen2=new GameObject[]{gmscript.menuTown};
 				}else{
 					//いなければダンジョンマップをロードする
 					gmscript.windowMode="Dgn";
-					objarray=new GameObject[]{gmscript.dungeonPrefab,gmscript.teamPrefab};
-					prefabname=null;
-					objarray2=new GameObject[]{gmscript.menuDungeon[gmscript.systemData.buttontype]};
+					showscreen1=new GameObject[]{gmscript.dungeonPrefab,gmscript.teamPrefab};
+					bgm1=null;
+					showscreen2=new GameObject[]{gmscript.menuDungeon[gmscript.systemData.buttontype]};
 				}
 				gmscript.ShiftScreen(new GameObject[]{GameObject.Find("Title(Clone)")},30,
-				                     objarray,0,prefabname,
-				                     objarray2,20,
+				                     showscreen1,0,bgm1,
+				                     showscreen2,20,
 					                null,new GameObject[]{GameObject.Find ("logo"),GameObject.Find ("button_start")},false,false);
 				count=0;
 			}else{

@@ -33,8 +33,8 @@ public class MenuTeam : MonoBehaviour{
 		//ゲーム情報取得
 		GameObject telretiaObject = GameObject.Find("Main Camera");
 		telretia = telretiaObject.GetComponent<telretia2DScript>();
-		GameObject gameObject = GameObject.Find("GameManager");
-		gmscript = gameObject.GetComponent<gmScript>();
+		GameObject gameManager = GameObject.Find("GameManager");
+		gmscript = gameManager.GetComponent<gmScript>();
 
 		//メニューのコンポーネント取得
 		GameObject team=GameObject.Find ("MenuTeam(Clone)");
@@ -169,8 +169,8 @@ public class MenuTitle : MonoBehaviour {
 		//ゲーム情報取得
 		GameObject telretiaObject = GameObject.Find("Main Camera");
 		telretia = telretiaObject.GetComponent<telretia2DScript>();
-		GameObject gameObject = GameObject.Find("GameManager");
-		gmscript = gameObject.GetComponent<gmScript>();
+		GameObject gameManager = GameObject.Find("GameManager");
+		gmscript = gameManager.GetComponent<gmScript>();
 
 		islogo=true;countlogo=0;
 		isstart=false;count=0;
@@ -370,8 +370,8 @@ public class MenuTown : MonoBehaviour {
 		//ゲーム情報取得
 		GameObject telretiaObject = GameObject.Find("Main Camera");
 		telretia = telretiaObject.GetComponent<telretia2DScript>();
-		GameObject gameObject = GameObject.Find("GameManager");
-		gmscript = gameObject.GetComponent<gmScript>();
+		GameObject gameManager = GameObject.Find("GameManager");
+		gmscript = gameManager.GetComponent<gmScript>();
 		
 		if (this.gameObject.name=="Town(Clone)"){
 			//逃げた数
@@ -529,8 +529,8 @@ public class Money : MonoBehaviour {
 		//ゲーム情報取得
 		GameObject telretiaObject = GameObject.Find("Main Camera");
 		telretia = telretiaObject.GetComponent<telretia2DScript>();
-		GameObject gameObject = GameObject.Find("GameManager");
-		gmscript = gameObject.GetComponent<gmScript>();
+		GameObject gameManager = GameObject.Find("GameManager");
+		gmscript = gameManager.GetComponent<gmScript>();
 	}
 
 	//--------------------------------------------------------------------------------------------
@@ -676,8 +676,8 @@ public class alertScript :MonoBehaviour {
 		//ゲーム情報取得
 		GameObject telretiaObject = GameObject.Find("Main Camera");
 		telretia = telretiaObject.GetComponent<telretia2DScript>();
-		GameObject gameObject = GameObject.Find("GameManager");
-		gmscript = gameObject.GetComponent<gmScript>();
+		GameObject gameManager = GameObject.Find("GameManager");
+		gmscript = gameManager.GetComponent<gmScript>();
 	}
 
 	//--------------------------------------------------------------------------------------------

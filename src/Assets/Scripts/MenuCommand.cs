@@ -38,8 +38,7 @@ public class MenuCommand : MonoBehaviour
             //タッチしたのがボタンだった場合
             if (col && col.gameObject == this.gameObject)
             {
-                GameObject obj = col.gameObject;
-                TouchEvent(obj.GetComponent<MenuCommand>().buttonid);
+                TouchEvent(col.gameObject.GetComponent<MenuCommand>().buttonid);
 
             }
         }

@@ -40,7 +40,7 @@ public class MenuReasearch:MonoBehaviour
 		image = Resources.Load("Images/Enemy/enemy" + str) as Texture2D;
 		transform.FindChild("charchip").guiTexture.texture = image;
 		
-		transform.FindChild("name").guiText.text = chardata.name[(int)gmscript.systemData.language];
+		transform.FindChild("name").guiText.text = chardata.name[gmscript.systemData.language];
 		transform.FindChild("hp").guiText.text = "" + chardata.getHp() + "/" + chardata.getMaxHp();
 		transform.FindChild("str").guiText.text = "" + chardata.getStr();
 		transform.FindChild("vit").guiText.text = "" + chardata.getVit();

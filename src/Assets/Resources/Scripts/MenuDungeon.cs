@@ -14,8 +14,7 @@ public class MenuDungeon : MonoBehaviour
 	
 	void Awake()
 	{
-		GameObject work = GameObject.Find("Main Camera");
-		work.GetComponent<telretia2DScript>().setScaling(gameObject);
+		GameObject.Find("Main Camera").GetComponent<telretia2DScript>().setScaling(gameObject);
 		
 	}
 	
@@ -42,8 +41,7 @@ public class MenuDungeon : MonoBehaviour
 									DataBaseText.getText("letsmapobject2",gmscript.systemData.language),
 									"");
 				gmscript.arrow = (GameObject)Instantiate(gmscript.tutorial_arrow[2]);
-				Vector3 workpos = new Vector3(6f,2.5f,0f);
-				gmscript.arrow.transform.position = workpos;
+				gmscript.arrow.transform.position = new Vector3(6f,2.5f,0f);
 			}
 			else if(gmscript.playerData.tutorial == 9)
 			{
@@ -52,8 +50,7 @@ public class MenuDungeon : MonoBehaviour
 									DataBaseText.getText("letschestmark2",gmscript.systemData.language),
 									"");
 				gmscript.arrow = (GameObject)Instantiate(gmscript.tutorial_arrow[0]);
-				Vector3 workpos = new Vector3(-8f,13f,0f);
-				gmscript.arrow.transform.position = workpos;
+				gmscript.arrow.transform.position = new Vector3(-8f,13f,0f);
 			}
 			else if(gmscript.playerData.tutorial == 11)
 			{
@@ -62,8 +59,7 @@ public class MenuDungeon : MonoBehaviour
 									DataBaseText.getText("letschest2",gmscript.systemData.language),
 									"");
 				gmscript.arrow = (GameObject)Instantiate(gmscript.tutorial_arrow[3]);
-				Vector3 workpos = new Vector3(-6f,10.5f,0f);
-				gmscript.arrow.transform.position = workpos;
+				gmscript.arrow.transform.position = new Vector3(-6f,10.5f,0f);
 			}
 			else if(gmscript.playerData.tutorial == 12)
 			{
@@ -72,8 +68,7 @@ public class MenuDungeon : MonoBehaviour
 									DataBaseText.getText("letschest2",gmscript.systemData.language),
 									"");
 				gmscript.arrow = (GameObject)Instantiate(gmscript.tutorial_arrow[2]);
-				Vector3 workpos = new Vector3(6f,10.5f,0f);
-				gmscript.arrow.transform.position = workpos;
+				gmscript.arrow.transform.position = new Vector3(6f,10.5f,0f);
 			}
 			else if(gmscript.playerData.tutorial == 13)
 			{
@@ -82,8 +77,7 @@ public class MenuDungeon : MonoBehaviour
 									DataBaseText.getText("letschest2",gmscript.systemData.language),
 									"");
 				gmscript.arrow = (GameObject)Instantiate(gmscript.tutorial_arrow[0]);
-				Vector3 workpos = new Vector3(6f,-1f,0f);
-				gmscript.arrow.transform.position = workpos;
+				gmscript.arrow.transform.position = new Vector3(6f,-1f,0f);
 			}
 			else if(gmscript.playerData.tutorial == 14)
 			{

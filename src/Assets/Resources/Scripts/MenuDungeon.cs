@@ -171,13 +171,13 @@ public class MenuDungeon : MonoBehaviour
 
 			if(place[0] == 50 && gmscript.playerData.ijigencomplete == 0)
 			{
-				for(int seccount=0;seccount<20;seccount++)
+				for(int ycount=0;ycount<20;ycount++)
 				{
-					for(int charcount=0;charcount<20;charcount++)
+					for(int xcount=0;xcount<20;xcount++)
 					{
-						if(seccount > 4 && seccount < 15 && charcount > 4 && charcount < 15)
+						if(ycount > 4 && ycount < 15 && xcount > 4 && xcount < 15)
 						{
-							int workcount = seccount * 20 + charcount;
+							int workcount = ycount * 20 + xcount;
 							if(gmscript.playerData.ijigenautomap[workcount] == null)
 							{
 								judge = false;

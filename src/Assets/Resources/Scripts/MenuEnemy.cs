@@ -12,8 +12,7 @@ public class MenuEnemy : MonoBehaviour
 	
 	void Awake()
 	{
-		GameObject work = GameObject.Find("Main Camera");
-		work.GetComponent<telretia2DScript>().setScaling(gameObject);
+		GameObject.Find("Main Camera").GetComponent<telretia2DScript>().setScaling(gameObject);
 	}
 	
 	// Use this for initialization
@@ -37,8 +36,7 @@ public class MenuEnemy : MonoBehaviour
 					{
 						work_y = 8f;
 					}
-					Vector3 workpos2 = new Vector3(workpos.x,work_y,0f);
-					GOicon.transform.position = workpos2;
+					GOicon.transform.position = new Vector3(workpos.x,work_y,0f);
 					GOicon.transform.parent = gameObject.transform;
 				}
 			}

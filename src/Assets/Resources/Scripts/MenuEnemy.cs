@@ -52,8 +52,7 @@ public class MenuEnemy : MonoBehaviour
 	    	Collider2D col = Physics2D.OverlapPoint(point);
 	        if (col)
 	        {
-	        	GameObject	workobj = col.gameObject;
-				string		workstr	= workobj.name.ToString();
+				string		workstr	= col.gameObject.name;
 				int			work = int.Parse(workstr.Substring(workstr.Length - 1, 1));  //タッチしたオブジェクト名の最後の１文字を敵の番号とする
 				
 				CharData	target = gmscript.playerData.enemyData[work];

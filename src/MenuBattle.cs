@@ -31,8 +31,7 @@ public class MenuBattle : MonoBehaviour {
 		if(name == "MenuBattle(Clone)" || name == "MenuBattle1(Clone)"){
 			GameObject iobj = (GameObject)Instantiate(iconyubi);
 			Vector3 charpos = GameObject.Find(btlscript.actionchar.obj).transform.position;
-			Vector3 pos = new Vector3(charpos.x -1.7f,charpos.y + 0.5f,0);
-			iobj.transform.position = pos;
+			iobj.transform.position = new Vector3(charpos.x -1.7f,charpos.y + 0.5f,0);
 			iobj.transform.parent = this.gameObject.transform;
 
 			//キャラの印
@@ -63,8 +62,7 @@ public class MenuBattle : MonoBehaviour {
 						tobj.name = "baloonteam"+i;
 						tobj.GetComponent<baloonScript>().chardata = gmscript.playerData.teamData[i];
 						Vector3 gpos = GameObject.Find(gmscript.playerData.teamData[i].obj).transform.position;
-						Vector3 opos = new Vector3(gpos.x,gpos.y + 2,0);
-						tobj.transform.position = opos;
+						tobj.transform.position = new Vector3(gpos.x,gpos.y + 2,0);
 						tobj.transform.parent = this.gameObject.transform;
 					}
 				}
@@ -82,8 +80,7 @@ public class MenuBattle : MonoBehaviour {
 						tobj.name = "baloonpet"+i;
 						tobj.GetComponent<baloonScript>().chardata = gmscript.playerData.petData[i];
 						Vector3 gpos = GameObject.Find(gmscript.playerData.petData[i].obj).transform.position;
-						Vector3 opos = new Vector3(gpos.x,gpos.y + 2,0);
-						tobj.transform.position = opos;
+						tobj.transform.position = new Vector3(gpos.x,gpos.y + 2,0);
 						tobj.transform.parent = this.gameObject.transform;
 					}
 				}
@@ -103,8 +100,7 @@ public class MenuBattle : MonoBehaviour {
 						Vector3 gpos = GameObject.Find(gmscript.playerData.enemyData[i].obj).transform.position;
 						float hi = gpos.y + gmscript.playerData.enemyData[i].size/1.5f;
 						if(hi > 8){hi = 8;}
-						Vector3 opos = new Vector3(gpos.x,hi,0);
-						tobj.transform.position = opos;
+						tobj.transform.position = new Vector3(gpos.x,hi,0);
 						tobj.transform.parent = this.gameObject.transform;
 					}
 				}

@@ -302,8 +302,7 @@ public class MenuChar : MonoBehaviour {
 			//装備一覧を表示
 			for(int i=0;i<4;i++){
 				ItemData id = gmscript.playerData.getItemDataId(charscript.chardata.eq[i]);
-				Texture2D iconIj = Resources.Load("Images/icon/item/"+id.icon) as Texture2D;
-				charscript.eq[i].transform.FindChild("icon").gameObject.guiTexture.texture = iconIj;
+				charscript.eq[i].transform.FindChild("icon").gameObject.guiTexture.texture = Resources.Load("Images/icon/item/"+id.icon) as Texture2D;
 				charscript.eq[i].transform.FindChild("name").gameObject.guiText.text = id.getName(gmscript.systemData.language);
 				charscript.eq[i].SetActive(true);	
 			}

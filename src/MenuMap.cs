@@ -116,19 +116,19 @@ public class MenuMap:MonoBehaviour
 				}
 				
 				//宝箱
-				bool trueornot = false;
+				bool isexplorer = false;
 				for(int k = 0; k < gmscript.playerData.teamData.Length; k++)
 				{
 					if(gmscript.playerData.teamData[k] != null)
 					{
 						if(gmscript.playerData.teamData[k].job == 4)
 						{
-							trueornot = true;
+							isexplorer = true;
 							break;
 						}
 					}
 				}
-				if(trueornot || gmscript.ismapchest)
+				if(isexplorer || gmscript.ismapchest)
 				{
 					for(int k = 0; k < gmscript.playerData.dungeonChest.Length; k++)
 					{
@@ -144,16 +144,16 @@ public class MenuMap:MonoBehaviour
 									&& trePlace[3] > yourPlace[3] - 4 && trePlace[3] < yourPlace[3] + 4)
 								{
 									//中身が空なら消去
-									bool trueornot2 = true;
+									bool isempty = true;
 									for(int l = 0; l < gmscript.playerData.dungeonChest[k].itemdata.Length; l++)
 									{
 										if(gmscript.playerData.dungeonChest[k].itemdata[l] != null)
 										{
-											trueornot2 = false;
+											isempty = false;
 											break;
 										}
 									}
-									if(!trueornot2)
+									if(!isempty)
 									{
 										data2.transform.guiTexture.texture = markimage[20];
 									}

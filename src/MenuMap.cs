@@ -70,15 +70,15 @@ public class MenuMap:MonoBehaviour
 		{
 			for(int j = 0; j < 20; j++)
 			{
-				GameObject data = GameObject.Find("map" + i + "_" + j);
-				data.transform.guiTexture.texture = null;
+				GameObject mapobj = GameObject.Find("map" + i + "_" + j);
+				mapobj.transform.guiTexture.texture = null;
 				int num = i * 20 + j;
 				if(gmscript.playerData.placeData[0] == 50)
 				{
 					if(gmscript.playerData.ijigenautomap[num] != null)
 					{
 						int map = gmscript.playerData.ijigenautomap[num].map;
-						data.transform.guiTexture.texture = mapimage1[map];
+						mapobj.transform.guiTexture.texture = mapimage1[map];
 					}
 				}
 				else
@@ -86,24 +86,24 @@ public class MenuMap:MonoBehaviour
 					if(mapdata.maprecord[num] != null)
 					{
 						int map = mapdata.maprecord[num].mapchip;
-						data.transform.guiTexture.texture = mapimage1[map];
+						mapobj.transform.guiTexture.texture = mapimage1[map];
 					}
 					if(mapdata_onetime.maprecord[num] != null)
 					{
 						int map = mapdata_onetime.maprecord[num].mapchip;
-						data.transform.guiTexture.texture = mapimage2[map];
+						mapobj.transform.guiTexture.texture = mapimage2[map];
 					}
 				}
 				
-				GameObject data2 = GameObject.Find("mark" + i + "_" + j);
-				data2.transform.guiTexture.texture = null;
+				GameObject markobj = GameObject.Find("mark" + i + "_" + j);
+				markobj.transform.guiTexture.texture = null;
 				num = i * 20 + j;
 				if(gmscript.playerData.placeData[0] == 50)
 				{
 					if(gmscript.playerData.ijigenautomap_mark[num] != null)
 					{
 						int mark = gmscript.playerData.ijigenautomap_mark[num].map;
-						data2.transform.guiTexture.texture = markimage[mark];
+						markobj.transform.guiTexture.texture = markimage[mark];
 					}
 				}
 				else
@@ -111,7 +111,7 @@ public class MenuMap:MonoBehaviour
 					if(mapdata_mark.maprecord[num] != null)
 					{
 						int mark = mapdata_mark.maprecord[num].mapchip;
-						data2.transform.guiTexture.texture = markimage[mark];
+						markobj.transform.guiTexture.texture = markimage[mark];
 					}
 				}
 				
@@ -155,7 +155,7 @@ public class MenuMap:MonoBehaviour
 									}
 									if(!isempty)
 									{
-										data2.transform.guiTexture.texture = markimage[20];
+										markobj.transform.guiTexture.texture = markimage[20];
 									}
 								}
 							}
@@ -166,7 +166,7 @@ public class MenuMap:MonoBehaviour
 								{
 									if(trePlace[1] == yourPlace[1] && trePlace[2] == i && trePlace[3] == j)
 									{
-										data2.transform.guiTexture.texture = markimage[20];
+										markobj.transform.guiTexture.texture = markimage[20];
 									}
 								}
 							}

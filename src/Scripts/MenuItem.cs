@@ -189,8 +189,7 @@ public class MenuItem : MonoBehaviour {
 					if(itemdata.modify[i]!=null){
 
 						if(transform.FindChild("icon_modify"+i)!=null){
-							Texture2D texture4 = Resources.Load("Images/icon/item/" + DataBase.getItemDataId(itemdata.modify[i]).icon) as Texture2D;
-							transform.FindChild("icon_modify"+i).guiTexture.texture = texture4;
+							transform.FindChild("icon_modify"+i).guiTexture.texture = Resources.Load("Images/icon/item/" + DataBase.getItemDataId(itemdata.modify[i]).icon) as Texture2D;
 						}
 						if(transform.FindChild("modify_name"+i)!=null){
 							transform.FindChild("modify_name"+i).guiText.text = DataBase.getItemDataId(itemdata.modify[i]).getName(gmscript.systemData.language);

@@ -342,13 +342,13 @@ public class MenuItem : MonoBehaviour {
 					return;
 				}
 
-				bool num = false;
+				bool hasorb = false;
 				for(int i=0;i<it.modify.Length;i++){
 					if(it.modify[i]!=null){
-						num=true;
+						hasorb=true;
 					}
 				}
-				if(!num){
+				if(!hasorb){
 					gmscript.playSe("ng");
 					gmscript.setTextbox(null,DataBaseText.getText("hougyokunashi",gmscript.systemData.language),string.Empty,string.Empty);
 					return;

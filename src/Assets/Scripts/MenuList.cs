@@ -744,10 +744,10 @@ public class MenuList : MonoBehaviour {
 			//装備可能職業アイコンも移動
 			if(gmscript.windowMode.IndexOf("equip")!=-1){
 				for (int k=0;k<list[i].transform.FindChild("icon_status").transform.childCount;k++){
-					GameObject obj2=list[i].transform.FindChild("icon_status").GetChild(k).gameObject;
-					Vector2 pos=obj2.transform.guiText.pixelOffset;
+					GameObject obj=list[i].transform.FindChild("icon_status").GetChild(k).gameObject;
+					Vector2 pos=obj.transform.guiText.pixelOffset;
 					pos.y-=48*i*telretia.getScale();
-					obj2.transform.guiText.pixelOffset=pos;
+					obj.transform.guiText.pixelOffset=pos;
 				}
 			}
 		}
@@ -1424,9 +1424,9 @@ public class MenuList : MonoBehaviour {
 					}
 					float expbar=0;
 					if((itemdata[i+gmscript.page*maxlist].getNextExp())!=0){expbar=(float)itemdata[i+gmscript.page*maxlist].exp/(float)itemdata[i+gmscript.page*maxlist].getNextExp();}
-					Rect r4=list[i].transform.FindChild("exp_bar").guiTexture.pixelInset;
-					r4.width=(int)(40*expbar*telretia.getScale());
-					list[i].transform.FindChild("exp_bar").guiTexture.pixelInset=r4;
+					Rect r=list[i].transform.FindChild("exp_bar").guiTexture.pixelInset;
+					r.width=(int)(40*expbar*telretia.getScale());
+					list[i].transform.FindChild("exp_bar").guiTexture.pixelInset=r;
 					
 					
 					if(itemdata[i+gmscript.page*maxlist].exp>=itemdata[i+gmscript.page*maxlist].getNextExp() && itemdata[i+gmscript.page*maxlist].getNextExp()!=0){

@@ -33,8 +33,7 @@ public class MenuIjou : MonoBehaviour
 		{
 			if(chardata.getStatus(count) != 0 && iconcount < 10)
 			{
-				Texture2D workImg = Resources.Load("Images/icon/ijou/GUI/iconijou" + count) as Texture2D;
-				transform.FindChild("icon" + iconcount).guiTexture.texture = workImg;
+				transform.FindChild("icon" + iconcount).guiTexture.texture = Resources.Load("Images/icon/ijou/GUI/iconijou" + count) as Texture2D;
 				transform.FindChild("text" + iconcount).guiText.text = DataBase.getJoutaiData(count).text[gmscript.systemData.language];
 				iconcount++;
 			}

@@ -105,8 +105,7 @@ public class MenuItem : MonoBehaviour {
 				gmscript.setTextbox(textbox,DataBaseText.getText("shieldtext0",gmscript.systemData.language),DataBaseText.getText("shieldtext1",gmscript.systemData.language),DataBaseText.getText("shieldtext2",gmscript.systemData.language));
 			}
 			
-			Texture2D texture = Resources.Load("Images/icon/item/" + itemdata.icon) as Texture2D;
-			transform.FindChild("icon").guiTexture.texture = texture;
+			transform.FindChild("icon").guiTexture.texture = Resources.Load("Images/icon/item/" + itemdata.icon) as Texture2D;
 
 			if(itemdata.jg==0){
 				transform.FindChild("name").guiText.text = itemdata.unknown[gmscript.systemData.language];

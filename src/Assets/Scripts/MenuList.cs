@@ -1408,8 +1408,7 @@ public class MenuList : MonoBehaviour {
 				//アイテム関連(アイテム使用、道具屋ｂｙ値段、アイテム整理、アイテム変更、修理品選択、アイテム譲渡、質屋ｓｙ値段、材料選択、金庫入れ、金庫だし、アイテム所得、気に入った、鑑定)
 				if(gmscript.getWinstr()=="Uim"  || gmscript.getWinstr()=="Bim" || gmscript.getWinstr()=="Sim" || gmscript.getWinstr()=="Eim" || gmscript.getWinstr()=="Cim" || gmscript.getWinstr()=="Jim" || gmscript.getWinstr()=="Wim" || gmscript.getWinstr()=="Kii" || gmscript.getWinstr()=="Koi" || gmscript.getWinstr()=="Smi" || gmscript.getWinstr()=="Smo" || gmscript.getWinstr()=="Uei" || gmscript.getWinstr()=="Sro" || gmscript.getWinstr()=="Seo"){
 					//アイコン設定
-					Texture2D icontex=Resources.Load("Images/icon/item/"+itemdata[i+gmscript.page*maxlist].icon) as Texture2D;
-					list[i].transform.FindChild("icon").guiTexture.texture=icontex;
+					list[i].transform.FindChild("icon").guiTexture.texture=Resources.Load("Images/icon/item/"+itemdata[i+gmscript.page*maxlist].icon) as Texture2D;
 					//装備中のアイテムに印を表示する処理
 					if(itemdata[i+gmscript.page*maxlist].chara!="-1"){
 						list[i].transform.FindChild("equip").guiText.text="E";

@@ -60,10 +60,10 @@ public class enemyScript : MonoBehaviour {
 					seplayer.Play();
 				}
 				if(count > 60/speedhosei){
-					Vector3 newpos = gameObject.transform.localScale;
-					newpos.x -= 0.03f;
-					if(newpos.x < 0) newpos.x = 0;
-					gameObject.transform.localScale = newpos;
+					Vector3 newscale = gameObject.transform.localScale;
+					newscale.x -= 0.03f;
+					if(newscale.x < 0) newscale.x = 0;
+					gameObject.transform.localScale = newscale;
 				}
 				count++;
 			} else if(count > 150/speedhosei){

@@ -22,15 +22,15 @@ public class baloonScript : MonoBehaviour {
 		
 		if (Input.GetMouseButtonDown (0) && gmscript.isCommand == true) {
 			Vector2 tapPoint = Camera.main.ScreenToWorldPoint (Input.mousePosition);
-			Collider2D collition2d = Physics2D.OverlapPoint(tapPoint);
-			if(collition2d && collition2d.gameObject == gameObject){
+			Collider2D col = Physics2D.OverlapPoint(tapPoint);
+			if(col && col.gameObject == gameObject){
 				//何かにタッチした
-				string itemobj=collition2d.gameObject.name.ToString();
+				string itemobj=col.gameObject.name.ToString();
 				Debug.Log(itemobj.IndexOf("baloon"));
 				if (itemobj.IndexOf("baloon")!=-1){
 					//吹き出し
 					GameObject menu=(GameObject)Instantiate(menuIjou);
-					menu.SendMessage("showIjou",collition2d.GetComponent<baloonScript>().chardata);
+					menu.SendMessage("showIjou",col.GetComponent<baloonScript>().chardata);
 					gmscript.isCommand=false;
 				}
 			}

@@ -515,25 +515,25 @@ public static class DataBase
 	public static JoutaiData[] joutaiData;
 	public static void loadData()
 	{
-		TextAsset jobdata = (TextAsset)Resources.Load("DataJob") as TextAsset;
+		TextAsset jobdata = Resources.Load("DataJob") as TextAsset;
 		jobData = LitJson.JsonMapper.ToObject<JobData[]>(jobdata.text);
 			
-		TextAsset itemdata = (TextAsset)Resources.Load("DataItem") as TextAsset;
+		TextAsset itemdata = Resources.Load("DataItem") as TextAsset;
 		itemData = LitJson.JsonMapper.ToObject<ItemData[]>(itemdata.text);
 		
-		TextAsset skilldata = (TextAsset)Resources.Load("DataSkill") as TextAsset;
+		TextAsset skilldata = Resources.Load("DataSkill") as TextAsset;
 		skillData = LitJson.JsonMapper.ToObject<SkillData[]>(skilldata.text);
 		
-		TextAsset dungeondata = (TextAsset)Resources.Load("DataDungeon") as TextAsset;
+		TextAsset dungeondata = Resources.Load("DataDungeon") as TextAsset;
 		dungeonData = LitJson.JsonMapper.ToObject<DungeonData[]>(dungeondata.text);
 		
-		TextAsset enemydata = (TextAsset)Resources.Load("DataEnemy") as TextAsset;
+		TextAsset enemydata = Resources.Load("DataEnemy") as TextAsset;
 		enemyData = LitJson.JsonMapper.ToObject<CharData[]>(enemydata.text);
 		
-		TextAsset dungenemydata = (TextAsset)Resources.Load("DataDungeonEnemy") as TextAsset;
+		TextAsset dungenemydata = Resources.Load("DataDungeonEnemy") as TextAsset;
 		dungeonenemyData = LitJson.JsonMapper.ToObject<DungeonData[]>(dungenemydata.text);
 		
-		TextAsset joutaidata = (TextAsset)Resources.Load("DataJoutai") as TextAsset;
+		TextAsset joutaidata = Resources.Load("DataJoutai") as TextAsset;
 		joutaiData = LitJson.JsonMapper.ToObject<JoutaiData[]>(joutaidata.text);
 
 		return;

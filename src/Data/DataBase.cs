@@ -399,10 +399,10 @@ public class ItemData
 	}
 	public ItemData getClone()
 	{
-		ItemData catclone;
-		string catjson = LitJson.JsonMapper.ToJson(this);
-		catclone = LitJson.JsonMapper.ToObject<ItemData>(catjson);
-		return catclone;
+		ItemData clone;
+		string json = LitJson.JsonMapper.ToJson(this);
+		clone = LitJson.JsonMapper.ToObject<ItemData>(json);
+		return clone;
 	}
 
 
@@ -438,10 +438,10 @@ public class SkillData
 	
 	public SkillData getClone()
 	{
-		SkillData catclone;
-		string catjson = LitJson.JsonMapper.ToJson(this);
-		catclone = LitJson.JsonMapper.ToObject<SkillData>(catjson);
-		return catclone;
+		SkillData clone;
+		string json = LitJson.JsonMapper.ToJson(this);
+		clone = LitJson.JsonMapper.ToObject<SkillData>(json);
+		return clone;
 	}
 }
 

@@ -782,8 +782,8 @@ public class CharData {
 	// 記憶を参照せずにクローンを取る
 	public CharData getClone(){
 		
-		string s1 = LitJson.JsonMapper.ToJson(this);
-		return LitJson.JsonMapper.ToObject<CharData>(s1);
+		string json = LitJson.JsonMapper.ToJson(this);
+		return LitJson.JsonMapper.ToObject<CharData>(json);
 		
 	}
 

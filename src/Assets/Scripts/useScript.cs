@@ -1733,10 +1733,10 @@ public class useScript : MonoBehaviour {
 		}
 		if(effect=="koutai"&&target.cate==0&&target.pos==0){
 			target.pos = 1;
-			GameObject caharaObj = GameObject.Find(target.obj);
-			Vector3 cpos = caharaObj.transform.position;
+			GameObject charaObj = GameObject.Find(target.obj);
+			Vector3 cpos = charaObj.transform.position;
 			cpos.y = cpos.y-1;
-			caharaObj.transform.position = cpos;
+			charaObj.transform.position = cpos;
 		}
 		if(effect=="upchest"){
 			gmscript.playerData.upChestrate = 1;

@@ -1753,9 +1753,9 @@ public class useScript : MonoBehaviour {
 			gmscript.playerData.upDroprate = power;
 		}
 		if(effect=="mimic"){
-			int[] d2 = DataBase.getDungeonDrop(gmscript.playerData.placeData[0],gmscript.playerData.placeData[1]);
+			int[] droptable = DataBase.getDungeonDrop(gmscript.playerData.placeData[0],gmscript.playerData.placeData[1]);
 			CharData mimic = DataBase.getEnemyData("0207").getClone();
-			mimic.lv = d2[2]*4;
+			mimic.lv = droptable[2]*4;
 			if(gmscript.playerData.placeData[0]==50){
 				mimic.lv = (12+gmscript.playerData.ijigenlevel)*4;
 			}

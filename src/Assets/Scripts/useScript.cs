@@ -1853,8 +1853,7 @@ public class useScript : MonoBehaviour {
 			GameObject.Find("WalkChar1").GetComponent<walkScript>().turnWalk(2);
 			GameObject.Find("WalkChar2").GetComponent<walkScript>().turnWalk(2);
 			GameObject.Find("WalkChar3").GetComponent<walkScript>().turnWalk(2);
-			btlScript btoObj = GameObject.Find("Battle(Clone)").GetComponent<btlScript>();
-			btoObj.actionEscape(power);
+			GameObject.Find("Battle(Clone)").GetComponent<btlScript>().actionEscape(power);
 			isnext = false;
 		}
 		return result;

@@ -289,12 +289,12 @@ public class useScript : MonoBehaviour {
 		}
 		if(effect=="butsuri"||effect=="kaishin"||effect=="butsurim"||effect=="butsurif"||effect=="kagakum"||effect=="kagakuf"||effect=="statusdm"){
 			int attack=0;
-			int difence=0;
+			int defence=0;
 			float powerhosei=1;
 			if(effect=="butsuri"){
 				Debug.Log("通常物理攻撃 [攻撃者:"+user.name[0]+" AT:"+user.getAt()+" POWER:"+power+"] [防御側:"+target.name[0]+" DF:"+target.getDf()+"]");
 				attack = (int) ((power)*Random.Range(0.9f,1.1f));
-				difence = (int) ((target.getDf())*Random.Range(0.9f,1.1f));
+				defence = (int) ((target.getDf())*Random.Range(0.9f,1.1f));
 				int inoti = criticalrate;
 				if(user.job==1){
 					inoti = (int)(inoti * 1.5);
@@ -302,7 +302,7 @@ public class useScript : MonoBehaviour {
 				if(inoti>Random.Range(0,1000)){
 					result[1]=1;
 					attack = (int)(attack*1.5f);
-					difence = 0;
+					defence = 0;
 				}
 				if(user.job==11||attri==5){
 					int residust = (int)(10f*(1f-(target.getResist2(5)*0.01f)));
@@ -314,13 +314,13 @@ public class useScript : MonoBehaviour {
 			if(effect=="kaishin"){
 				result[1]=1;
 				attack = (int) ((user.getAt())*Random.Range(0.9f,1.1f)*1.5f);
-				difence = 0;
+				defence = 0;
 				powerhosei = power*0.01f;
 			}
 			if(effect=="butsurim"){
 				Debug.Log("倍率物理攻撃 [攻撃者:"+user.name[0]+" AT:"+user.getAt()+" POWER:"+power+"] [防御側:"+target.name[0]+" DF:"+target.getDf()+"]");
 				attack = (int) ((user.getAt())*Random.Range(0.9f,1.1f));
-				difence = (int) ((target.getDf())*Random.Range(0.9f,1.1f));
+				defence = (int) ((target.getDf())*Random.Range(0.9f,1.1f));
 				powerhosei = power*0.01f;
 				if(user.job==11||attri==5){
 					int residust = (int)(10f*(1f-(target.getResist2(5)*0.01f)));
@@ -331,7 +331,7 @@ public class useScript : MonoBehaviour {
 			}
 			if(effect=="butsurif"){
 				attack = (int) ((power)*Random.Range(0.9f,1.1f));
-				difence = (int) ((target.getDf())*Random.Range(0.9f,1.1f));
+				defence = (int) ((target.getDf())*Random.Range(0.9f,1.1f));
 				if(user.job==11||attri==5){
 					int residust = (int)(10f*(1f-(target.getResist2(5)*0.01f)));
 					if(Random.Range(0,100)<residust){
@@ -347,7 +347,7 @@ public class useScript : MonoBehaviour {
 					}
 					attack += 30;
 				}
-				difence = 0;
+				defence = 0;
 				powerhosei = power*0.01f;
 				if(user.job==11||attri==5){
 					int residust = (int)(10f*(1f-(target.getResist2(5)*0.01f)));
@@ -361,7 +361,7 @@ public class useScript : MonoBehaviour {
 				if(user.job==7){
 					attack = attack * 2;
 				}
-				difence = 0;
+				defence = 0;
 				if(user.job==11||attri==5){
 					int residust = (int)(10f*(1f-(target.getResist2(5)*0.01f)));
 					if(Random.Range(0,100)<residust){
@@ -371,9 +371,9 @@ public class useScript : MonoBehaviour {
 			}
 			if(effect=="statusdm"){
 				attack = (int) ((power)*Random.Range(0.5f,2f));
-				difence = 0;
+				defence = 0;
 			}
-			int totalresult = (int)((attack-difence)*powerhosei);
+			int totalresult = (int)((attack-defence)*powerhosei);
 			
 			if(effect!="statusdm"){
 				bool fukihuzai = false;

@@ -140,7 +140,7 @@ public class useScript : MonoBehaviour {
 					}
 					
 					for(int c=0;c<target.Length;c++){
-						GameObject targetobj = GameObject.Find(user.obj);
+						GameObject userobj = GameObject.Find(user.obj);
 						GameObject target2obj = GameObject.Find(target[c].obj);
 						GameObject warikomi = null;
 						CharData warikomitarget = user;
@@ -156,7 +156,7 @@ public class useScript : MonoBehaviour {
 							se = 21;
 							useref = skill.targetef;
 							warikomiuser = user;
-							warikomi = targetobj;
+							warikomi = userobj;
 							skmaxpower /= 2;
 						}else if(skill.targettp==1 && target[c].getStatus(53)!=0){
 							targetef = 21;
@@ -175,7 +175,7 @@ public class useScript : MonoBehaviour {
 							se = 21;
 							useref = skill.targetef;
 							warikomiuser = user;
-							warikomi = targetobj;
+							warikomi = userobj;
 							skmaxpower /= 2;
 						}else if(skill.targettp==2 && target[c].getStatus(55)!=0){
 							targetef = 21;

@@ -190,16 +190,16 @@ public class btlScript : MonoBehaviour
 			}else if(gmscript.playerData.teamData[i] != null && gmscript.playerData.teamData[i].pet > -1){
 				int no = gmscript.playerData.teamData[i].pet;
 				int level = gmscript.playerData.teamData[i].petlv;
-				GameObject aa = (GameObject)Instantiate(pet[no]);
-				aa.name = "pet" + i;
+				GameObject petobj = (GameObject)Instantiate(pet[no]);
+				petobj.name = "pet" + i;
 				Vector3 position = GameObject.Find(gmscript.playerData.teamData[i].obj).transform.position;
 				position.x  = position.x + 2;
 				position.y = -6;
-				aa.transform.position = position;
-				aa.transform.parent = GameObject.Find("Team(Clone)").transform;
+				petobj.transform.position = position;
+				petobj.transform.parent = GameObject.Find("Team(Clone)").transform;
 
 				gmscript.playerData.petData[i] = DataBase.getEnemyData("900" + no).getClone();
-				gmscript.playerData.petData[i].obj = aa.name;
+				gmscript.playerData.petData[i].obj = petobj.name;
 				gmscript.playerData.petData[i].joblv[0] = gmscript.playerData.teamData[i].petlv;
 
 				gmscript.playerData.teamData[i].petmaster = gmscript.playerData.petData[i];

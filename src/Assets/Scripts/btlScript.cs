@@ -548,9 +548,9 @@ public class btlScript : MonoBehaviour
 						}
 
 						if(obj != null){
-							Vector3 aa1 = GameObject.Find( actionchar.obj ).transform.position;
-							Vector3 aa2 = new Vector3(aa1.x, aa1.y + 2, 0);
-							obj.transform.position = aa2;
+							Vector3 pos1 = GameObject.Find( actionchar.obj ).transform.position;
+							Vector3 pos2 = new Vector3(pos1.x, pos1.y + 2, 0);
+							obj.transform.position = pos2;
 							ismark = true;
 						}
 					}
@@ -584,9 +584,9 @@ public class btlScript : MonoBehaviour
 						}else{
 							obj = (GameObject)Instantiate(markaction[0]);
 						}
-						Vector3 aa1 = GameObject.Find( actionchar.obj ).transform.position;
-						Vector3 aa2 = new Vector3(aa1.x, aa1.y + 1, 0);
-						obj.transform.position = aa2;
+						Vector3 pos1 = GameObject.Find( actionchar.obj ).transform.position;
+						Vector3 pos2 = new Vector3(pos1.x, pos1.y + 1, 0);
+						obj.transform.position = pos2;
 						ismark = true;
 					}
 				}

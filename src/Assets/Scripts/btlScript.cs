@@ -778,34 +778,34 @@ public class btlScript : MonoBehaviour
 							}
 						}else{
 							otorinum = 0;
-							int aa = 9;
+							int targetpos = 9;
 							if(frontdance){
 								if(midlledance){
 									if(Random.Range(0, 5) == 0){
-										aa = 1;
+										targetpos = 1;
 									}else{
-										aa = 0;
+										targetpos = 0;
 									}
 								}
 							}
 							if(frontdance && !midlledance){
-								aa = 0;
+								targetpos = 0;
 							}
 							if(!frontdance){
 								if(midlledance){
-									aa = 1;
+									targetpos = 1;
 								}
 							}
 
 							for(int i = 0; i < targetdata.Length; i++){
-								if(targetdata[i] != null && targetdata[i].pos == aa ){
+								if(targetdata[i] != null && targetdata[i].pos == targetpos ){
 									otorinum ++;
 								}
 							}
 							otori = new CharData[otorinum];
 							otorinum = 0;
 							for(int i = 0; i < targetdata.Length; i++){
-								if(targetdata[i] != null && targetdata[i].pos == aa){ 
+								if(targetdata[i] != null && targetdata[i].pos == targetpos){ 
 									otori[otorinum] = targetdata[i];
 									otorinum ++;
 								}

@@ -410,12 +410,12 @@ public class btlScript : MonoBehaviour
 						int traphosei = cnt +  3;
 						if(traphosei > 16){ traphosei = 16;}
 
-						int[] hoge = DataBase.getDungeonDrop( gmscript.playerData.placeData[0], gmscript.playerData.placeData[1] );
+						int[] droptable = DataBase.getDungeonDrop( gmscript.playerData.placeData[0], gmscript.playerData.placeData[1] );
 
 						int trap = Random.Range(0,  traphosei);
 						if(trap == 5){ trap = 6;}
 						gmscript.playerData.enemyChest.trap = trap;
-						gmscript.playerData.enemyChest.traplv = hoge[3];
+						gmscript.playerData.enemyChest.traplv = droptable[3];
 						if(gmscript.playerData.placeData[0] == 50){
 							gmscript.playerData.enemyChest.traplv = 300;
 						}

@@ -1006,17 +1006,17 @@ public class btlScript : MonoBehaviour
 			}
 		}
 		if(this.gameObject.name == "Battle(Clone)"){
-			int uu = 0;
+			int iconno = 0;
 			for(int i = 1; i < 10; i++){
 				for(int j = 0; j < gmscript.playerData.teamData.Length; j++){
 					if(gmscript.playerData.teamData[j] != null && gmscript.playerData.teamData[j].sing == i){
-						transform.FindChild("icon_sing" + uu).gameObject.guiTexture.texture = iconsing[i - 1];
-						uu ++;
+						transform.FindChild("icon_sing" + iconno).gameObject.guiTexture.texture = iconsing[i - 1];
+						iconno ++;
 						break;
 					}
 				}
 			}
-			for(int i = uu; i < 4; i++){
+			for(int i = iconno; i < 4; i++){
 				GameObject.Find("icon_sing" + i ).guiTexture.texture = null;
 			}
 		}

@@ -1396,16 +1396,16 @@ public class btlScript : MonoBehaviour
 						useskills[target].user = actionchar;
 						useskills[target].target = new CharData[]{enemydata};
 						useskills[target].criticalrate = (int)( dt.getCh() * (1 + actionchar.getDex() * 0.01) );
-						int script = useskills[target].useskill.target;
+						int skilltarget = useskills[target].useskill.target;
 						target ++;
 						SkillData[] addwazadt = dt.getAddAttack();
-						for(int akaakuma = 0; akaakuma < addwazadt.Length; akaakuma ++){
+						for(int n = 0; n < addwazadt.Length; n ++){
 							useskills[target] = new UseSkillData();
-							useskills[target].useskill = addwazadt[akaakuma];
+							useskills[target].useskill = addwazadt[n];
 							useskills[target].user = actionchar;
 							useskills[target].target = new CharData[]{enemydata};
 							useskills[target].criticalrate = 0;
-							useskills[target].useskill.target = script;
+							useskills[target].useskill.target = skilltarget;
 
 							target ++;
 						}

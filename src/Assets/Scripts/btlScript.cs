@@ -160,9 +160,9 @@ public class btlScript : MonoBehaviour
 				enemy.transform.localScale = new Vector3(rate, rate, 0);
 				enemy.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Images/enemy/" + gmscript.playerData.enemyData[i].img);
 
-				float as1 = 1 + (1 - rate);
-				Vector2 as2 = new Vector2( gmscript.playerData.enemyData[i].size / rate, gmscript.playerData.enemyData[i].size  / rate);
-				enemy.transform.GetComponent<BoxCollider2D>().size = as2;
+				float colscale = 1 + (1 - rate);
+				Vector2 colsize = new Vector2( gmscript.playerData.enemyData[i].size / rate, gmscript.playerData.enemyData[i].size  / rate);
+				enemy.transform.GetComponent<BoxCollider2D>().size = colsize;
 				
 			}
 		}
@@ -1060,9 +1060,9 @@ public class btlScript : MonoBehaviour
 				enemy.transform.localScale = new Vector3(rate, rate, 0);
 				enemy.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Images/enemy/" + gmscript.playerData.enemyData[0].img);
 
-				float as1 = 1 + (1 - rate);
-				Vector2 as2 = new Vector2( gmscript.playerData.enemyData[0].size * as1, gmscript.playerData.enemyData[0].size * as1);
-				enemy.transform.GetComponent<BoxCollider2D>().size = as2;
+				float colscale = 1 + (1 - rate);
+				Vector2 colsize = new Vector2( gmscript.playerData.enemyData[0].size * colscale, gmscript.playerData.enemyData[0].size * colscale);
+				enemy.transform.GetComponent<BoxCollider2D>().size = colsize;
 					
 				isbosschange = false;
 				bosscount = 0;

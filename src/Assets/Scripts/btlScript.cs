@@ -750,10 +750,10 @@ public class btlScript : MonoBehaviour
 						CharData[] otori;
 						int otorinum = 0;
 						bool frontdance = false;
-						bool midlledance = false;
+						bool middledance = false;
 						for(int i = 0; i < targetdata.Length; i++){
 							if(targetdata[i] != null && targetdata[i].pos == 0){ frontdance = true; }
-							if(targetdata[i] != null && targetdata[i].pos == 1){ midlledance = true; }
+							if(targetdata[i] != null && targetdata[i].pos == 1){ middledance = true; }
 						}
 						for(int i = 0; i < targetdata.Length; i++){
 							if(targetdata[i] != null && targetdata[i].getStatus(51) != 0){
@@ -780,7 +780,7 @@ public class btlScript : MonoBehaviour
 							otorinum = 0;
 							int targetpos = 9;
 							if(frontdance){
-								if(midlledance){
+								if(middledance){
 									if(Random.Range(0, 5) == 0){
 										targetpos = 1;
 									}else{
@@ -788,11 +788,11 @@ public class btlScript : MonoBehaviour
 									}
 								}
 							}
-							if(frontdance && !midlledance){
+							if(frontdance && !middledance){
 								targetpos = 0;
 							}
 							if(!frontdance){
-								if(midlledance){
+								if(middledance){
 									targetpos = 1;
 								}
 							}

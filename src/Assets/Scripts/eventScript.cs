@@ -192,79 +192,79 @@ public class eventScript : MonoBehaviour {
 			gmscript.playSe ("equip");
 			gmscript.playerData.eventflg[101] = 1;
 			this.dgnscript.getEventObj(GameObject.Find ("Screen(Clone)") ,gmscript.playerData.placeData);
-			GameObject.Destroy (base.gameObject);
+			GameObject.Destroy (this.gameObject);
 		}
 		if (id == "hashigo2") {
 			gmscript.playSe ("equip");
 			gmscript.playerData.eventflg[102] = 1;
 			this.dgnscript.getEventObj(GameObject.Find ("Screen(Clone)") ,gmscript.playerData.placeData);
-			GameObject.Destroy (base.gameObject);
+			GameObject.Destroy (this.gameObject);
 		}
 		if (id == "hashigo3") {
 			gmscript.playSe ("equip");
 			gmscript.playerData.eventflg[103] = 1;
 			this.dgnscript.getEventObj(GameObject.Find ("Screen(Clone)") ,gmscript.playerData.placeData);
-			GameObject.Destroy (base.gameObject);
+			GameObject.Destroy (this.gameObject);
 		}
 		if (id == "hashigo4") {
 			gmscript.playSe ("equip");
 			gmscript.playerData.eventflg[104] = 1;
 			this.dgnscript.getEventObj(GameObject.Find ("Screen(Clone)") ,gmscript.playerData.placeData);
-			GameObject.Destroy (base.gameObject);
+			GameObject.Destroy (this.gameObject);
 		}
 		if (id == "wallcrack") {
 			gmscript.playSe ("crash");
 			gmscript.playerData.eventflg[113] = 1;
 			this.dgnscript.getEventObj(GameObject.Find ("Screen(Clone)") ,gmscript.playerData.placeData);
-			GameObject.Destroy (base.gameObject);
+			GameObject.Destroy (this.gameObject);
 		}
 		if (id == "hashigo5") {
 			gmscript.playSe ("equip");
 			gmscript.playerData.eventflg[105] = 1;
 			this.dgnscript.getEventObj(GameObject.Find ("Screen(Clone)") ,gmscript.playerData.placeData);
-			GameObject.Destroy (base.gameObject);
+			GameObject.Destroy (this.gameObject);
 		}
 		if (id == "hashigo6") {
 			gmscript.playSe ("equip");
 			gmscript.playerData.eventflg[106] = 1;
 			this.dgnscript.getEventObj(GameObject.Find ("Screen(Clone)") ,gmscript.playerData.placeData);
-			GameObject.Destroy (base.gameObject);
+			GameObject.Destroy (this.gameObject);
 		}
 		if (id == "hashigo7") {
 			gmscript.playSe ("equip");
 			gmscript.playerData.eventflg[107] = 1;
 			this.dgnscript.getEventObj(GameObject.Find ("Screen(Clone)") ,gmscript.playerData.placeData);
-			GameObject.Destroy (base.gameObject);
+			GameObject.Destroy (this.gameObject);
 		}
 		if (id == "hashigo8") {
 			gmscript.playSe ("equip");
 			gmscript.playerData.eventflg[108] = 1;
 			this.dgnscript.getEventObj(GameObject.Find ("Screen(Clone)") ,gmscript.playerData.placeData);
-			GameObject.Destroy (base.gameObject);
+			GameObject.Destroy (this.gameObject);
 		}
 		if (id == "hashigo9") {
 			gmscript.playSe ("equip");
 			gmscript.playerData.eventflg[109] = 1;
 			this.dgnscript.getEventObj(GameObject.Find ("Screen(Clone)") ,gmscript.playerData.placeData);
-			GameObject.Destroy (base.gameObject);
+			GameObject.Destroy (this.gameObject);
 		}
 		if (id == "hashigo10") {
 			gmscript.playSe ("equip");
 			gmscript.playerData.eventflg[110] = 1;
 			this.dgnscript.getEventObj(GameObject.Find ("Screen(Clone)") ,gmscript.playerData.placeData);
-			GameObject.Destroy (base.gameObject);
+			GameObject.Destroy (this.gameObject);
 		}
 		if (id == "hashigo11") {
 			gmscript.playSe ("equip");
 			gmscript.playerData.eventflg[111] = 1;
 			this.dgnscript.getEventObj(GameObject.Find ("Screen(Clone)") ,gmscript.playerData.placeData);
-			GameObject.Destroy (base.gameObject);
+			GameObject.Destroy (this.gameObject);
 		}
 		if (id == "hashigo12") {
 			gmscript.playSe ("equip");
 			gmscript.playerData.eventflg[112] = 1;
 			this.dgnscript.getEventObj(GameObject.Find ("Screen(Clone)") ,gmscript.playerData.placeData);
-			GameObject.Destroy (base.gameObject);
+			GameObject.Destroy (this.gameObject);
 		}
 
 

@@ -443,7 +443,7 @@ public class eventScript : MonoBehaviour {
 			}
 			for (int i = 0; i < enemyset.Length; i++) {
 				if (enemyset [i] != null) {
-					enemyset [i].lv = 51 + (int)(gmscript.playerData.ijigenlevel / 2);
+					enemyset [i].lv = 51 + gmscript.playerData.ijigenlevel / 2;
 					enemyset [i].drop = new string[2]{string.Empty,string.Empty};
 					enemyset[i].hp = gmscript.playerData.ijigenbosschar[i].getMaxHp();
 				}

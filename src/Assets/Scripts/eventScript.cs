@@ -285,10 +285,10 @@ public class eventScript : MonoBehaviour {
 			GameObject.Destroy (this.gameObject);
 		}
 		if (id == "item_mushiyoke") {
-			ItemData itempower = DataBase.getItemDataId("6001");
-			gmscript.playerData.addEventItem(itempower);
+			ItemData mushiyokedata = DataBase.getItemDataId("6001");
+			gmscript.playerData.addEventItem(mushiyokedata);
 			gmscript.playSe("get");
-			gmscript.setTextbox (null, itempower.getName (gmscript.systemData.language)+DataBaseText.getText("getitem1",gmscript.systemData.language), DataBaseText.getText("getitem2",gmscript.systemData.language), string.Empty);
+			gmscript.setTextbox (null, mushiyokedata.getName (gmscript.systemData.language)+DataBaseText.getText("getitem1",gmscript.systemData.language), DataBaseText.getText("getitem2",gmscript.systemData.language), string.Empty);
 			gmscript.playerData.eventflg[52] = 1;
 			GameObject.Destroy (this.gameObject);
 		}

@@ -1047,132 +1047,132 @@ public class gmScript : MonoBehaviour {
 	public void stopBGM(){
 		GetComponent<Sound>().stopBGM();
 	}
-	public void playSe(string bgmname){
-		DebugLog("gmscript.SE:"+bgmname);
+	public void playSe(string sename){
+		DebugLog("gmscript.SE:"+sename);
 		AudioSource src = se.GetComponent<AudioSource>();
-		if(bgmname == "start"){
+		if(sename == "start"){
 			src.clip = seStart;
 			src.loop = false; 
 			src.Play();
 		}
-		if(bgmname == "touch"){
+		if(sename == "touch"){
 			src.clip = seTouch;
 			src.loop = false; 
 			src.Play();
 		}
-		if(bgmname == "money"){
+		if(sename == "money"){
 			src.clip = seMoney;
 			src.loop = false; 
 			src.Play();
 		}
-		if(bgmname == "ng"){
+		if(sename == "ng"){
 			src.clip = seNg;
 			src.loop = false; 
 			src.Play();
 		}
-		if(bgmname == "lvup"){
+		if(sename == "lvup"){
 			src.clip = seLvup;
 			src.loop = false; 
 			src.Play();
 		}
 		
 		
-		if(bgmname == "move"){
+		if(sename == "move"){
 			src.clip = seMove;
 			src.loop = false; 
 			src.Play();
 		}
-		if(bgmname == "dump"){
+		if(sename == "dump"){
 			src.clip = seDump;
 			src.loop = false; 
 			src.Play();
 		}
-		if(bgmname == "judg"){
+		if(sename == "judg"){
 			src.clip = seJudg;
 			src.loop = false; 
 			src.Play();
 		}
-		if(bgmname == "open"){
+		if(sename == "open"){
 			src.clip = seOpen;
 			src.loop = false; 
 			src.Play();
 		}
-		if(bgmname == "unlock"){
+		if(sename == "unlock"){
 			src.clip = seUnlock;
 			src.loop = false; 
 			src.Play();
 		}
-		if(bgmname == "equip"){
+		if(sename == "equip"){
 			src.clip = seEquip;
 			src.loop = false; 
 			src.Play();
 		}
-		if(bgmname == "encount"){
+		if(sename == "encount"){
 			src.clip = seEncount;
 			src.loop = false; 
 			src.Play();
 		}
-		if(bgmname == "modify"){
+		if(sename == "modify"){
 			src.clip = seModify;
 			src.loop = false; 
 			src.Play();
 		}
-		if(bgmname == "cancel"){
+		if(sename == "cancel"){
 			src.clip = seCancel;
 			src.loop = false; 
 			src.Play();
 		}
-		if(bgmname == "cheat"){
+		if(sename == "cheat"){
 			src.clip = seCheat;
 			src.loop = false; 
 			src.Play();
 		}
-		if(bgmname == "get"){
+		if(sename == "get"){
 			src.clip = seGet;
 			src.loop = false; 
 			src.Play();
 		}
-		if(bgmname == "crash"){
+		if(sename == "crash"){
 			src.clip = seCrash;
 			src.loop = false; 
 			src.Play();
 		}
-		if(bgmname == "mushi"){
+		if(sename == "mushi"){
 			src.clip = seMushi;
 			src.loop = false; 
 			src.Play();
 		}
-		if(bgmname == "alertboss"){
+		if(sename == "alertboss"){
 			src.clip = seAlertBoss;
 			src.loop = false; 
 			src.Play();
 		}
-		if(bgmname == "chestok"){
+		if(sename == "chestok"){
 			src.clip = seChestok;
 			src.loop = false; 
 			src.Play();
 		}
-		if(bgmname == "chestng"){
+		if(sename == "chestng"){
 			src.clip = seChestng;
 			src.loop = false; 
 			src.Play();
 		}
-		if(bgmname == "fall"){
+		if(sename == "fall"){
 			src.clip = seFall;
 			src.loop = false; 
 			src.Play();
 		}
-		if(bgmname == "teleport"){
+		if(sename == "teleport"){
 			src.clip = seTeleport;
 			src.loop = false; 
 			src.Play();
 		}
-		if(bgmname == "ashioto"){
+		if(sename == "ashioto"){
 			src.clip = seAshioto;
 			src.loop = false; 
 			src.Play();
 		}
-		if(bgmname == "bossvoice"){
+		if(sename == "bossvoice"){
 			src.clip = seBossvoice;
 			src.loop = false; 
 			src.Play();

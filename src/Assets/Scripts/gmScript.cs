@@ -698,7 +698,7 @@ public class gmScript : MonoBehaviour {
 			if(getWintop()=="Dgn"){
 				windowMode="DgnCmp";
 				//地味だけど大事
-				GameObject mguild =(GameObject) Instantiate( menuCamp);
+				GameObject mcamp =(GameObject) Instantiate( menuCamp);
 			}
 		}else{
 			windowMode="Btl";
@@ -756,7 +756,7 @@ public class gmScript : MonoBehaviour {
 			if(getWintop()=="Dgn"){
 				windowMode="DgnCmp";
 				//地味だけど大事
-				GameObject mguild =(GameObject) Instantiate( menuCamp);
+				GameObject mcamp =(GameObject) Instantiate( menuCamp);
 			}
 		}else{
 			windowMode="Btl";

@@ -793,7 +793,7 @@ public class gmScript : MonoBehaviour {
 		
 		DungeonData[] dungeondata;
 		
-		TextAsset textasset = Resources.Load<TextAsset>("DataDungeonIjigen") as TextAsset;
+		TextAsset textasset = Resources.Load<TextAsset>("DataDungeonIjigen");
 		dungeondata = JsonMapper.ToObject<DungeonData[]>(textasset.text);
 		int mapnum=0;
 		if(!(lv % 5==0 && lv>=playerData.ijigenmaxlevel)){

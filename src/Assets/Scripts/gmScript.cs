@@ -797,7 +797,7 @@ public class gmScript : MonoBehaviour {
 		dungeondata = JsonMapper.ToObject<DungeonData[]>(textasset.text);
 		int mapnum=0;
 		if(!(lv % 5==0 && lv>=playerData.ijigenmaxlevel)){
-			mapnum = UnityEngine.Random.Range(1,dungeondata[0].floorData.Length);
+			mapnum = Random.Range(1,dungeondata[0].floorData.Length);
 		}
 
 		//go!
@@ -811,8 +811,8 @@ public class gmScript : MonoBehaviour {
 			playerData.ijigenmaxlevel = lv;
 		}
 
-		int rx = UnityEngine.Random.Range(5,15);
-		int ry = UnityEngine.Random.Range(5,15);
+		int rx = Random.Range(5,15);
+		int ry = Random.Range(5,15);
 
 		
 		
@@ -848,8 +848,8 @@ public class gmScript : MonoBehaviour {
 		} else {
 			bool actionflag = false;
 			do{
-				rx2 = UnityEngine.Random.Range (5, 15);
-				ry2 = UnityEngine.Random.Range (5, 15);
+				rx2 = Random.Range (5, 15);
+				ry2 = Random.Range (5, 15);
 				int chiptemp = DataBase.getDungeonMap(new int[]{ 50 , 0 , rx2 , ry2 })-1;
 				if (chiptemp==18 || chiptemp==22 || chiptemp==26 || chiptemp==30||
 					chiptemp==33 || chiptemp==35 || chiptemp==36 || chiptemp==39||
@@ -1013,12 +1013,12 @@ public class gmScript : MonoBehaviour {
 		int spacevalue=20;
 		for(int i=0;i<datachar.Length;i++){
 			bool isset=false;
-			if(i==0 || (UnityEngine.Random.Range(0,10) > i+pano)){
+			if(i==0 || (Random.Range(0,10) > i+pano)){
 				if(spacevalue>=4){
 					int seigenkaisu=0;
 					do{
 						
-						CharData charsampletemp = certinenemy[UnityEngine.Random.Range(0,certinenemy.Length)];
+						CharData charsampletemp = certinenemy[Random.Range(0,certinenemy.Length)];
 						if(charsampletemp.size <= spacevalue){
 							datachar[i] = charsampletemp.getClone();
 							spacevalue -= charsampletemp.size;

@@ -200,7 +200,7 @@ public class dgnScript : MonoBehaviour {
 					skill.GetComponent<useScript>().useSkill(useskilldata, false);
 				} else {
 					// 通常エンカウント判定、
-					if((UnityEngine.Random.Range (0, gmscript.playerData.encountcount)==gmscript.isencount && gmscript.playerData.encountmargin < 0) || getEventEncount()){
+					if((Random.Range (0, gmscript.playerData.encountcount)==gmscript.isencount && gmscript.playerData.encountmargin < 0) || getEventEncount()){
 						// エンカウント時の処理、ただし次元のゆがみは除く。
 						if(gmscript.playerData.placeData[0] != 50 || gmscript.playerData.ijigenlevel % 5 != 0 || gmscript.playerData.ijigenlevel < gmscript.playerData.ijigenmaxlevel){
 							setEncount(null, "battle", -1);
@@ -787,14 +787,14 @@ public class dgnScript : MonoBehaviour {
 				int num;
 				if(gmscript.playerData.placeData[0] == 50){
 					if(gmscript.playerData.upChestrate > 1){
-						num = UnityEngine.Random.Range(2, 4);
+						num = Random.Range(2, 4);
 						Debug.Log("異次元宝箱(ボーナス):" + num);
 					} else {
-						num = UnityEngine.Random.Range(1, 3);
+						num = Random.Range(1, 3);
 						Debug.Log("異次元宝箱:" + num);
 					}
 				} else {
-					num = UnityEngine.Random.Range(gmscript.getChestnumMin(), gmscript.getChestnumMax());
+					num = Random.Range(gmscript.getChestnumMin(), gmscript.getChestnumMax());
 				}
 				for(int k = 0 ; k < num ; k++){
 					// 配置先を確定
@@ -803,11 +803,11 @@ public class dgnScript : MonoBehaviour {
 					int positionx, positiony;
 					do{
 						if(gmscript.playerData.placeData[0] == 50){
-							positionx = UnityEngine.Random.Range(5, 10);
-							positiony = UnityEngine.Random.Range(5, 10);
+							positionx = Random.Range(5, 10);
+							positiony = Random.Range(5, 10);
 						} else {
-							positionx = UnityEngine.Random.Range(0, 20);
-							positiony = UnityEngine.Random.Range(0, 20);
+							positionx = Random.Range(0, 20);
+							positiony = Random.Range(0, 20);
 						}
 						posinfo = new int[]{i,j,positionx,positiony};
 						flg = getEventObj(null, posinfo);
@@ -827,7 +827,7 @@ public class dgnScript : MonoBehaviour {
 						dropdata = DataBase.getDungeonDrop(i, j);
 					}
 					// 罠
-					gmscript.playerData.dungeonChest[chestcount].trap      = UnityEngine.Random.Range(0, itemLv);
+					gmscript.playerData.dungeonChest[chestcount].trap      = Random.Range(0, itemLv);
 					gmscript.playerData.dungeonChest[chestcount].traplv    = dropdata[3];
 					if(gmscript.playerData.placeData[0] == 50){
 						gmscript.playerData.dungeonChest[chestcount].traplv    = 300;
@@ -848,13 +848,13 @@ public class dgnScript : MonoBehaviour {
 						}
 					}
 					// 引いた数をアイテム個数にする
-					int itemnum = UnityEngine.Random.Range(2, 6);
+					int itemnum = Random.Range(2, 6);
 					gmscript.playerData.dungeonChest[chestcount].itemdata = new ItemData[itemnum];
 					int k1 = 0;
 					//// 箱の下限はゴールドにする
-					if(UnityEngine.Random.Range(0, 5) == 0){
+					if(Random.Range(0, 5) == 0){
 						ItemData gold = DataBase.getItemDataId("5800").getClone();
-						int goldnum = (int)((dropdata[2] * dropdata[2] * 40 + 100) * UnityEngine.Random.Range(0.9f,1.1f));
+						int goldnum = (int)((dropdata[2] * dropdata[2] * 40 + 100) * Random.Range(0.9f,1.1f));
 						for(int j1 = 0 ; j1 < gold.name.Length ; j1++){
 							gold.name[j1] = "" + goldnum + DataBaseText.getText("gold", j1);
 						}
@@ -875,7 +875,7 @@ public class dgnScript : MonoBehaviour {
 						k1++;
 					}
 					for(int k2 = k1 ; k2 < itemnum ; k2++){
-						gmscript.playerData.dungeonChest[chestcount].itemdata[k2] = itemdata[UnityEngine.Random.Range(0, datacount)].getClone();
+						gmscript.playerData.dungeonChest[chestcount].itemdata[k2] = itemdata[Random.Range(0, datacount)].getClone();
 						if(gmscript.playerData.dungeonChest[chestcount].itemdata[k2].id.Substring(0, 1) == "1" ||
 						   gmscript.playerData.dungeonChest[chestcount].itemdata[k2].id.Substring(0, 1) == "2" || 
 						   gmscript.playerData.dungeonChest[chestcount].itemdata[k2].id.Substring(0, 1) == "3")
@@ -885,7 +885,7 @@ public class dgnScript : MonoBehaviour {
 							int rarerate = dropdata[0] - gmscript.playerData.dungeonChest[chestcount].itemdata[k2].rare;
 							if(rarerate < 3) rarerate = 3;
 							if(rarerate > 10) rarerate = 10;
-							qualitynum = UnityEngine.Random.Range(0, rarerate);
+							qualitynum = Random.Range(0, rarerate);
 							if(qualitynum != 0) gmscript.playerData.dungeonChest[chestcount].itemdata[k2].quality = qualitynum;
 						}
 						gmscript.playerData.dungeonChest[chestcount].itemdata[k2].jg = 0;

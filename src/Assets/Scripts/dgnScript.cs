@@ -169,7 +169,7 @@ public class dgnScript : MonoBehaviour {
 					useskilldata[0].target = new CharData[]{player};
 					useskilldata[0].criticalrate = 0;
 					
-					gmscript.DebugLog(((Object)gameObject).name + " Fall");
+					gmscript.DebugLog(gameObject.name + " Fall");
 					GameObject skill = (GameObject)Instantiate(gmscript.skillPrefab);
 					skill.GetComponent<useScript>().useSkill(useskilldata, false);
 				// かこ門

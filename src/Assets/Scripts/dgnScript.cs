@@ -83,33 +83,33 @@ public class dgnScript : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		int countcount = 12;
-		float movecount = 1.5f;
+		int movetime = 12;
+		float movestep = 1.5f;
 		
 		if(gmscript.playerData.isautomap){
-			countcount = 6;
-			movecount = 3.0f;
+			movetime = 6;
+			movestep = 3.0f;
 		}
 		
 		if(moveDirect > 0){
-			if(count < countcount){
+			if(count < movetime){
 				Vector3 vec = GameObject.Find("Screen(Clone)").transform.position;
 				Vector3 vec2 = GameObject.Find("screen").transform.position;
 				if(moveDirect == 1) {
-					vec.y -= movecount;
-					vec2.y -= movecount;
+					vec.y -= movestep;
+					vec2.y -= movestep;
 				}
 				if(moveDirect == 2) {
-					vec.x -= movecount;
-					vec2.x -= movecount;
+					vec.x -= movestep;
+					vec2.x -= movestep;
 				}
 				if(moveDirect == 3) {
-					vec.y += movecount;
-					vec2.y += movecount;
+					vec.y += movestep;
+					vec2.y += movestep;
 				}
 				if(moveDirect == 4) {
-					vec.x += movecount;
-					vec2.x += movecount;
+					vec.x += movestep;
+					vec2.x += movestep;
 				}
 				GameObject.Find("Screen(Clone)").transform.position = vec;
 				GameObject.Find("screen").transform.position = vec2;

@@ -470,8 +470,8 @@ public class dgnScript : MonoBehaviour {
 	
 	////// エンカウント前の処理 ///////
 	public void showIcon(){
-		int num = 0;
-		obj_icon[num].transform.FindChild("icon").gameObject.guiTexture.texture = iconhunch;
+		int iconno = 0;
+		obj_icon[iconno].transform.FindChild("icon").gameObject.guiTexture.texture = iconhunch;
 		
 		int[] place = gmscript.playerData.placeData;
 		int setrange = 3;
@@ -537,32 +537,32 @@ public class dgnScript : MonoBehaviour {
 			}
 		}
 		if(alert){
-			obj_icon[num].transform.FindChild("mark").gameObject.guiTexture.texture = iconalert;
+			obj_icon[iconno].transform.FindChild("mark").gameObject.guiTexture.texture = iconalert;
 		} else {
-			obj_icon[num].transform.FindChild("mark").gameObject.guiTexture.texture = null;
+			obj_icon[iconno].transform.FindChild("mark").gameObject.guiTexture.texture = null;
 		}
 		
-		num++;
+		iconno++;
 		// ドロップ率アップ
 		if(gmscript.playerData.upDroprate != 0){
-			obj_icon[num].transform.FindChild("icon").gameObject.guiTexture.texture = iconupdrop;
-			obj_icon[num].transform.FindChild("mark").gameObject.guiTexture.texture = null;
-			num++;
+			obj_icon[iconno].transform.FindChild("icon").gameObject.guiTexture.texture = iconupdrop;
+			obj_icon[iconno].transform.FindChild("mark").gameObject.guiTexture.texture = null;
+			iconno++;
 		}
 		// エンカウント率調整
 		if(gmscript.playerData.downEncount != 0){
 			if(gmscript.playerData.downEncount > 0){
-				obj_icon[num].transform.FindChild("icon").gameObject.guiTexture.texture = icondownencount;
-				obj_icon[num].transform.FindChild("mark").gameObject.guiTexture.texture = null;
+				obj_icon[iconno].transform.FindChild("icon").gameObject.guiTexture.texture = icondownencount;
+				obj_icon[iconno].transform.FindChild("mark").gameObject.guiTexture.texture = null;
 			}
 			if(gmscript.playerData.downEncount < 0){
-				obj_icon[num].transform.FindChild("icon").gameObject.guiTexture.texture = iconupencount;
-				obj_icon[num].transform.FindChild("mark").gameObject.guiTexture.texture = null;
+				obj_icon[iconno].transform.FindChild("icon").gameObject.guiTexture.texture = iconupencount;
+				obj_icon[iconno].transform.FindChild("mark").gameObject.guiTexture.texture = null;
 			}
-			num++;
+			iconno++;
 		}
 		
-		for(int i = num ; i < obj_icon.Length ; i++){
+		for(int i = iconno ; i < obj_icon.Length ; i++){
 			obj_icon[i].transform.FindChild("icon").gameObject.guiTexture.texture = null;
 			obj_icon[i].transform.FindChild("mark").gameObject.guiTexture.texture = null;
 		}

@@ -784,19 +784,19 @@ public class dgnScript : MonoBehaviour {
 		for(int i = 0 ; i < dngdata.Length ; i++){
 			for(int j = 0 ; j < dngdata[i].floorData.Length ; j++){
 				// 次元のゆがみの場合は1～2(ボーナスで2～3)
-				int num;
+				int chestnum;
 				if(gmscript.playerData.placeData[0] == 50){
 					if(gmscript.playerData.upChestrate > 1){
-						num = Random.Range(2, 4);
-						Debug.Log("異次元宝箱(ボーナス):" + num);
+						chestnum = Random.Range(2, 4);
+						Debug.Log("異次元宝箱(ボーナス):" + chestnum);
 					} else {
-						num = Random.Range(1, 3);
-						Debug.Log("異次元宝箱:" + num);
+						chestnum = Random.Range(1, 3);
+						Debug.Log("異次元宝箱:" + chestnum);
 					}
 				} else {
-					num = Random.Range(gmscript.getChestnumMin(), gmscript.getChestnumMax());
+					chestnum = Random.Range(gmscript.getChestnumMin(), gmscript.getChestnumMax());
 				}
-				for(int k = 0 ; k < num ; k++){
+				for(int k = 0 ; k < chestnum ; k++){
 					// 配置先を確定
 					bool flg = false;
 					int[] posinfo;

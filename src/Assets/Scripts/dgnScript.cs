@@ -863,13 +863,13 @@ public class dgnScript : MonoBehaviour {
 						k1++;
 					}
 					// ファーストダンジョンにて、ロープを持っていなければ持たせる
-					bool flg1 = false;
+					bool hasrope = false;
 					for(int j1 = 0 ; j1 < gmscript.playerData.itemData.Length; j1++){
 						if(gmscript.playerData.itemData[j1] != null && gmscript.playerData.itemData[j1].id == "5505"){
-							flg1 = true;
+							hasrope = true;
 						}
 					}
-					if(!flg1 && chestcount == 0){
+					if(!hasrope && chestcount == 0){
 						gmscript.playerData.dungeonChest[chestcount].itemdata[k1] = DataBase.getItemDataId("5505").getClone();
 						gmscript.playerData.dungeonChest[chestcount].itemdata[k1].jg = 1;
 						k1++;

@@ -251,7 +251,7 @@ public static class mainScene {
 	}
 
 	//リストの行 (タッチできるGUITextureを予約の場所に置く)
-	static GameObject menusRow(string name, System.Type script){
+	static GameObject menusRow(string name, Type script){
 		GameObject o = prefab(name, script);
 		o.AddComponent<GUITexture>().pixelInset = menusRowRect;
 		return o;

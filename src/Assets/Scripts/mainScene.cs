@@ -76,7 +76,7 @@ public static class mainScene {
 		for (int i = 0; i < 3; i++) child(gm.winText, "text" + i).AddComponent<TextMesh>();
 
 		gm.tutorial_arrow = new GameObject[4];
-		for (int i = 0; i < 4; i++) gm.tutorial_arrow[i] = prefab("arrow" + i);
+		for (int i = 0; i < gm.tutorial_arrow.Length; i++) gm.tutorial_arrow[i] = prefab("arrow" + i);
 	}
 
 	//街と街のメニュー

@@ -16,7 +16,6 @@ namespace UnityEngine
 	{
 		public Rect pixelInset;
 		public Texture texture;
-		public Color color = Color.white;
 	}
 
 	public class TextMesh : Component
@@ -29,7 +28,6 @@ namespace UnityEngine
 	public class SpriteRenderer : Component
 	{
 		public Sprite sprite;
-		public Color color = Color.white;
 	}
 
 	public class Animator : Behaviour

@@ -54,10 +54,10 @@ public class endingScript : MonoBehaviour {
 		if(istext){
 			if(count < 0){
 				if(textnum < endingroll1.Length){
-					GameObject obj = (GameObject)Instantiate(endingrollPrefab1);
-					obj.transform.GetComponent<TextMesh>().text = endingroll1[textnum];
-					GameObject obj2 = (GameObject)Instantiate(endingrollPrefab2);
-					obj2.transform.GetComponent<TextMesh>().text = endingroll2[textnum];
+					GameObject roll1 = (GameObject)Instantiate(endingrollPrefab1);
+					roll1.transform.GetComponent<TextMesh>().text = endingroll1[textnum];
+					GameObject roll2 = (GameObject)Instantiate(endingrollPrefab2);
+					roll2.transform.GetComponent<TextMesh>().text = endingroll2[textnum];
 					textnum++;
 					count = 340;
 				} else {

@@ -542,7 +542,7 @@ public class MenuCommand : MonoBehaviour
     public void showWindow(GameObject delmenu)
     {
         //画面の種類から表示すべきメニュー取得
-        string df = gmscript.windowMode.Substring(gmscript.windowMode.Length - 3, 3);
+        string screen = gmscript.windowMode.Substring(gmscript.windowMode.Length - 3, 3);
 
         if (this.gameObject.name != "button_cancel")
         {
@@ -554,31 +554,31 @@ public class MenuCommand : MonoBehaviour
         }
 
         //タウンメニュー表示
-        if (df == "Twn")
+        if (screen == "Twn")
         {
             GameObject wintown = (GameObject)Instantiate(gmscript.menuTown);
         }
 
         //ダンジョンメニュー表示
-        if (df == "Dgn")
+        if (screen == "Dgn")
         {
             GameObject wintown = (GameObject)Instantiate(gmscript.menuDungeon[gmscript.systemData.buttontype]);
         }
 
         //戦闘時メニュー表示
-        if (df == "Btl")
+        if (screen == "Btl")
         {
             GameObject wintown = (GameObject)Instantiate(gmscript.menuBattle[gmscript.systemData.buttontype]);
         }
 
         //ギルドメニュー表示
-        if (df == "Bar")
+        if (screen == "Bar")
         {
             GameObject wintown = (GameObject)Instantiate(gmscript.menuGuild);
         }
 
         //宿屋メニュー表示
-        if (df == "Inn")
+        if (screen == "Inn")
         {
             gmscript.pagemax = 0;
             gmscript.page = 0;
@@ -586,13 +586,13 @@ public class MenuCommand : MonoBehaviour
         }
 
         //診療所メニュー表示
-        if (df == "Cln")
+        if (screen == "Cln")
         {
             GameObject wintown = (GameObject)Instantiate(gmscript.menuClinic);
         }
 
         //店メニュー表示
-        if (df == "Shp")
+        if (screen == "Shp")
         {
             gmscript.category = string.Empty;
             gmscript.pagemax = 0;
@@ -601,19 +601,19 @@ public class MenuCommand : MonoBehaviour
         }
 
         //入口メニュー表示
-        if (df == "Ent")
+        if (screen == "Ent")
         {
             GameObject wintown = (GameObject)Instantiate(gmscript.menuEntrance);
         }
 
         //設定メニュー表示
-        if (df == "Stg")
+        if (screen == "Stg")
         {
             GameObject wintown = (GameObject)Instantiate(gmscript.menuSetting);
         }
 
         //キャラクター名入力メニュー表示
-        if (df == "Ipn")
+        if (screen == "Ipn")
         {
 
             bool space = false;
@@ -640,7 +640,7 @@ public class MenuCommand : MonoBehaviour
         }
 
         //キャラクター確認メニュー表示
-        if (df == "Sic")
+        if (screen == "Sic")
         {
             gmscript.pagemax = 0;
             gmscript.page = 0;
@@ -648,7 +648,7 @@ public class MenuCommand : MonoBehaviour
         }
 
         //ステータス表示
-        if (df == "Stc")
+        if (screen == "Stc")
         {
             gmscript.pagemax = 0;
             gmscript.page = 0;
@@ -656,7 +656,7 @@ public class MenuCommand : MonoBehaviour
         }
 
         //転職メニュー表示
-        if (df == "Sjc")
+        if (screen == "Sjc")
         {
             gmscript.pagemax = 0;
             gmscript.page = 0;
@@ -664,13 +664,13 @@ public class MenuCommand : MonoBehaviour
         }
 
         //キャラクター編集メニュー表示
-        if (df == "Ich")
+        if (screen == "Ich")
         {
             GameObject wintown = (GameObject)Instantiate(gmscript.menuChar);
         }
 
         //治療メニュー表示
-        if (df == "Scc")
+        if (screen == "Scc")
         {
             gmscript.pagemax = 0;
             gmscript.page = 0;
@@ -678,7 +678,7 @@ public class MenuCommand : MonoBehaviour
         }
 
         //スキル使用表示
-        if (df == "Ssc")
+        if (screen == "Ssc")
         {
             gmscript.pagemax = 0;
             gmscript.page = 0;
@@ -686,58 +686,58 @@ public class MenuCommand : MonoBehaviour
         }
 		
         //武器使用
-        if (df == "Iiu")
+        if (screen == "Iiu")
         {
             GameObject wintown = (GameObject)Instantiate(gmscript.menuItem);
         }
         //防具装備
-        if (df == "Iie")
+        if (screen == "Iie")
         {
             GameObject wintown = (GameObject)Instantiate(gmscript.menuItem);
         }
         //盾使用
-        if (df == "Iib")
+        if (screen == "Iib")
         {
             GameObject wintown = (GameObject)Instantiate(gmscript.menuItem);
         }
         //使用
-        if (df == "Iis")
+        if (screen == "Iis")
         {
             GameObject wintown = (GameObject)Instantiate(gmscript.menuItem);
         }
         //装備解除
-        if (df == "Iic")
+        if (screen == "Iic")
         {
             GameObject wintown = (GameObject)Instantiate(gmscript.menuItem);
         }
         //購入メニュー表示
-        if (df == "Bim")
+        if (screen == "Bim")
         {
             GameObject wintown = (GameObject)Instantiate(gmscript.menuList);
         }
         //売却メニュー表示
-        if (df == "Sim")
+        if (screen == "Sim")
         {
             GameObject wintown = (GameObject)Instantiate(gmscript.menuList);
         }
         //入手メニュー表示
-        if (df == "Eim")
+        if (screen == "Eim")
         {
             GameObject wintown = (GameObject)Instantiate(gmscript.menuList);
         }
         //加工メニュー表示
-        if (df == "Smi")
+        if (screen == "Smi")
         {
             GameObject wintown = (GameObject)Instantiate(gmscript.menuList);
         }
         //加工メニュー表示
-        if (df == "Smo")
+        if (screen == "Smo")
         {
             GameObject wintown = (GameObject)Instantiate(gmscript.menuList);
         }
 
         //アイテム使用メニュー表示
-        if (df == "Uim")
+        if (screen == "Uim")
         {
             gmscript.pagemax = 0;
             gmscript.page = 0;
@@ -745,7 +745,7 @@ public class MenuCommand : MonoBehaviour
         }
 
         //ダンジョンイベントアイテム使用メニュー表示
-        if (df == "Dim")
+        if (screen == "Dim")
         {
             gmscript.pagemax = 0;
             gmscript.page = 0;
@@ -753,7 +753,7 @@ public class MenuCommand : MonoBehaviour
         }
 
         //預ける準備メニュー表示
-        if (df == "Kii")
+        if (screen == "Kii")
         {
             gmscript.pagemax = 0;
             gmscript.page = 0;
@@ -761,7 +761,7 @@ public class MenuCommand : MonoBehaviour
         }
 
         //引き出す準備メニュー表示
-        if (df == "Koi")
+        if (screen == "Koi")
         {
             gmscript.pagemax = 0;
             gmscript.page = 0;
@@ -769,7 +769,7 @@ public class MenuCommand : MonoBehaviour
         }
 
         //判別表示
-        if (df == "Cim")
+        if (screen == "Cim")
         {
             gmscript.pagemax = 0;
             gmscript.page = 0;
@@ -777,7 +777,7 @@ public class MenuCommand : MonoBehaviour
         }
 
         //判別メニュー表示
-        if (df == "Jim")
+        if (screen == "Jim")
         {
             gmscript.pagemax = 0;
             gmscript.page = 0;
@@ -785,7 +785,7 @@ public class MenuCommand : MonoBehaviour
         }
 
         //イベントアイテム使用メニュー表示
-        if (df == "Uei")
+        if (screen == "Uei")
         {
             gmscript.pagemax = 0;
             gmscript.page = 0;
@@ -793,7 +793,7 @@ public class MenuCommand : MonoBehaviour
         }
 
         //スキル使用メニュー表示
-        if (df == "Usk")
+        if (screen == "Usk")
         {
             gmscript.pagemax = 0;
             gmscript.page = 0;
@@ -801,7 +801,7 @@ public class MenuCommand : MonoBehaviour
         }
 
         //パーティ編成メニュー表示
-        if (df == "Ctm")
+        if (screen == "Ctm")
         {
             gmscript.pagemax = 0;
             gmscript.page = 0;
@@ -809,13 +809,13 @@ public class MenuCommand : MonoBehaviour
         }
 
         //敵情報メニュー表示
-        if (df == "Sde")
+        if (screen == "Sde")
         {
             GameObject wintown = (GameObject)Instantiate(gmscript.menuEnemy);
         }
 
         //休息メニュー表示
-        if (df == "Cmp")
+        if (screen == "Cmp")
         {
 
             //地図削除
@@ -832,14 +832,14 @@ public class MenuCommand : MonoBehaviour
             GameObject wintown = (GameObject)Instantiate(gmscript.menuCamp);
         }
         //地図表示
-        if (df == "Map")
+        if (screen == "Map")
         {
 
             GameObject wintown = (GameObject)Instantiate(gmscript.menuMap[gmscript.systemData.buttontype]);
             wintown.name = "MenuMap(Clone)";
         }
         //宝箱開封
-        if (df == "Cdg")
+        if (screen == "Cdg")
         {
 
             GameObject wintown = (GameObject)Instantiate(gmscript.menuChest);
